@@ -405,27 +405,27 @@ public class hitObstacles : MonoBehaviour
 		{
 		case "airtank":
 			hud.Manager.playerscript.isAirTank = true;
-			hud.Manager.RefreshIndicatorGrid("airtank", inpowerup: true);
+			hud.Manager.RefreshIndicatorGrid("airtank", isOn: true);
 			break;
 		case "antihazard":
 			hud.Manager.playerscript.isAntihazard = true;
-			hud.Manager.RefreshIndicatorGrid("antihazard", inpowerup: true);
+			hud.Manager.RefreshIndicatorGrid("antihazard", isOn: true);
 			break;
 		case "forcefield":
 			hud.Manager.playerscript.isForcefield = true;
-			hud.Manager.RefreshIndicatorGrid("forcefield", inpowerup: true);
+			hud.Manager.RefreshIndicatorGrid("forcefield", isOn: true);
 			break;
 		case "ghostmode":
 			hud.Manager.playerscript.isGhostMode = true;
-			hud.Manager.RefreshIndicatorGrid("ghost", inpowerup: true);
+			hud.Manager.RefreshIndicatorGrid("ghost", isOn: true);
 			break;
 		case "magnet":
 			hud.Manager.playerscript.isMagnet = true;
-			hud.Manager.RefreshIndicatorGrid("magnet", inpowerup: true);
+			hud.Manager.RefreshIndicatorGrid("magnet", isOn: true);
 			break;
 		case "supercharger":
 			hud.Manager.playerscript.isSupercharger = true;
-			hud.Manager.RefreshIndicatorGrid("supercharger", inpowerup: true);
+			hud.Manager.RefreshIndicatorGrid("supercharger", isOn: true);
 			break;
 		}
 		hud.Manager.playerscript.SetFX(pwrupname);

@@ -366,6 +366,7 @@ public class hud : MonoBehaviour
 			{
 				runningtime = 0;
 				timernum++;
+				Level.Manager.Player.timer = timernum;
 			}
 			
 			System.TimeSpan t = new System.TimeSpan(0,0,0,timernum);
@@ -1179,9 +1180,7 @@ public class hud : MonoBehaviour
 							
 							Level.Manager.properties.zones[i].level[j].highscore = Level.Manager.Player.earnpoints;
 							Level.Manager.Player.highscore = Level.Manager.Player.earnpoints;
-							// The "_besttime" key stores the high-score points, not a time.
-							// Anything reading this key must treat it as points.
-							PlayerPrefs.SetInt(strZoneLevel+"_besttime", Level.Manager.Player.earnpoints);
+							PlayerPrefs.SetInt(strZoneLevel+"_highscore", Level.Manager.Player.earnpoints);
 						}
 					}
 				}
