@@ -41,14 +41,6 @@ public class IAP : MonoBehaviour
 	public void PurchaseProduct(int index)
 	{
 		Game.Manager.ispurchasing = true;
-		
-		// An index outside the packages is answered as a failed purchase.
-		if (index < 0 || index >= productIds.Length)
-		{
-			StoreAnswered(index, Store.Result.Failed);
-			return;
-		}
-		
 		Store.Buy(productIds[index], delegate(Store.Result result) { StoreAnswered(index, result); });
 	}
 	

@@ -12,7 +12,7 @@ public abstract class UITweener : MonoBehaviour
 {
 	public enum Style { Once, Loop, PingPong }
 	// `new`: the Unity stand-in's Behaviour has an internal helper of the same name.
-	public new enum Method { Linear, EaseIn, EaseOut, EaseInOut }
+	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
 
 	public Style style = Style.Once;
 	public Method method = Method.Linear;

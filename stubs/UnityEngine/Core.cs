@@ -352,7 +352,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
 		// Unity's magic methods are found by name, whatever their visibility, on the class or its bases.
-		internal static MethodInfo Method(Type type, string methodName)
+		internal static MethodInfo FindMagic(Type type, string methodName)
 		{
 			string key = type.FullName + "." + methodName;
 			MethodInfo found;
@@ -366,7 +366,7 @@ namespace UnityEngine
 
 		internal bool CallMagic(string methodName, object value = null)
 		{
-			MethodInfo m = Method(GetType(), methodName);
+			MethodInfo m = FindMagic(GetType(), methodName);
 			if (m == null) return false;
 			object[] args = m.GetParameters().Length == 1 ? new object[] { value } : new object[0];
 			object result;
@@ -391,7 +391,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			MethodInfo m = Method(GetType(), methodName);
+			MethodInfo m = FindMagic(GetType(), methodName);
 			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : new object[0]));
 		}
 		public void StopCoroutine(string methodName)
