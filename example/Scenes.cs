@@ -156,6 +156,7 @@ public static class Scenes
 		root.AddComponent<IAP>();
 		root.AddComponent<FacebookSocial>();
 		Game game = root.AddComponent<Game>();
+		game.SeriesType = "series1";
 		game.loadingfxvalue = new[] { new Vector3(1f, 1f, 1f), new Vector3(2f, 2f, 1f) };
 		Fill(game, "loadingfxmat 2, DeathSound 3");
 		game.fadeColor.enabled = false;
