@@ -43,13 +43,13 @@ public static class Program
 		hud h = hud.Manager;
 		if (!h) return;
 		List<string> panels = new List<string>();
-		foreach (GameObject p in new[] { h.warningPanel, h.extrapanel, h.confirmPanel, h.premiumPanel, h.EndScreenObj, h.ZoneScreenObj, h.skipPanel })
+		foreach (GameObject p in new[] { h.warningPanel, h.extrapanel, h.confirmPanel, h.premiumPanel, h.EndScreenObj, h.ZoneScreenObj, h.skipPanel, h.oxygenPanel })
 			if (p && p.transform.localPosition.y == 0f) panels.Add(p.name);
-		foreach (GameObject p in h.gameoverPanel.Concat(h.pausePanel).Concat(new[] { h.tutorialPanel, h.oxygenPanel, h.PanelBG }))
+		foreach (GameObject p in h.gameoverPanel.Concat(h.pausePanel).Concat(new[] { h.tutorialPanel, h.PanelBG }))
 			if (p && p.activeInHierarchy) panels.Add(p.name);
 		Console.WriteLine("panels: " + string.Join(", ", panels));
-		string stars = string.Join(" ", h.StarsObj.Select(s => s.enabled ? "*" : "-"));
-		Console.WriteLine("stars: " + stars + "; points " + Game.Manager.totalpoints + ", koinz " + Game.Manager.totalkoinz);
+		string stars = h.gameoverPanel[0].activeSelf ? "stars: " + string.Join(" ", h.StarsObj.Select(s => s.enabled ? "*" : "-")) + "; " : "";
+		Console.WriteLine(stars + "total points " + Game.Manager.totalpoints + ", koinz " + Game.Manager.totalkoinz);
 	}
 
 	static IEnumerable<T> AllActive<T>() where T : Component

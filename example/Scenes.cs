@@ -160,6 +160,8 @@ public static class Scenes
 		game.loadingfxvalue = new[] { new Vector3(1f, 1f, 1f), new Vector3(2f, 2f, 1f) };
 		Fill(game, "loadingfxmat 2, DeathSound 3");
 		game.fadeColor.enabled = false;
+		foreach (Component c in new Component[] { game.randomnote, game.preloaderBar, game.preloaderText })
+			c.transform.parent = game.loadingScreen.transform;
 		root.SetActive(true);
 		return game;
 	}
