@@ -240,12 +240,13 @@ public static class Scenes
 		}
 		GameObject powerUp = Make("PowerUp", hudObj, typeof(Animation));
 		h.powerUpSprite = Make("powerUpSprite", powerUp, typeof(UISprite)).GetComponent<UISprite>();
-		Fill(h, "pausePanel 2, gameoverPanel 2, SwipeAnimation 2, HandCursors 2, premiumamount 4, powerupcountlabel 6, pwrupspritepanel 6, spritepremium 4", "target targetHit");
+		Fill(h, "pausePanel 2, gameoverPanel 2, SwipeAnimation 2, HandCursors 2, premiumamount 4, powerupcountlabel 6, pwrupspritepanel 6, spritepremium 4", "target targetHit confirmButtonEvent");
 		foreach (string handler in HudButtons)
 		{
 			ButtonEvent button = Make(handler, hudObj, typeof(ButtonEvent)).GetComponent<ButtonEvent>();
 			button.target = hudObj;
 			button.functionName = handler;
+			if (handler == "BuyPowerupNow") h.confirmButtonEvent = button;
 		}
 		foreach (GameObject panel in h.pausePanel.Concat(h.gameoverPanel).Concat(new[] { h.tutorialPanel, h.PanelBG, h.loadingPanel }))
 			panel.SetActive(false);
@@ -268,10 +269,11 @@ public static class Scenes
 	}
 
 	// Taps the hud button of that name, as NGUI sends OnClick to a tapped button.
-	public static void Tap(string name, string param = "")
+	// The param, when given, is what the button carries; else it keeps its own.
+	public static void Tap(string name, string param = null)
 	{
 		GameObject button = GameObject.Find(name);
-		button.GetComponent<ButtonEvent>().param = param;
+		if (param != null) button.GetComponent<ButtonEvent>().param = param;
 		button.SendMessage("OnClick");
 		Host.Frame(1f / 60f);
 	}

@@ -173,7 +173,9 @@ public class HudPlayTests
 		Assert.Equal(0f, H.warningPanel.transform.localPosition.y);
 		H.SetWarningPanel("none");
 		Game.Manager.totalkoinz = 100;
-		Scenes.Tap("BuyPowerupNow", "airtank-40");
+		Game.Manager.priceairtank = 40;
+		Scenes.Tap("SetPowerupInGame", "airtank");
+		Scenes.Tap("BuyPowerupNow");
 		Assert.Equal(1, Game.Manager.airtank);
 		Assert.Equal("1", H.powerupcountlabel[0].text);
 		Assert.Equal(60, PlayerPrefs.GetInt("totalkoinz"));

@@ -103,16 +103,12 @@ namespace UnityEngine
 
 	public class SkinnedMeshRenderer : Renderer { }
 
-	// Keeps the points, colours and widths it is given; positionCount and GetPosition read the points back.
+	// Keeps the points it is given; positionCount and GetPosition read them back. Colours and widths draw nothing.
 	public class LineRenderer : Renderer
 	{
 		Vector3[] points = new Vector3[0];
 
 		public int positionCount { get { return points.Length; } }
-		public Color startColor { get; private set; } = Color.white;
-		public Color endColor { get; private set; } = Color.white;
-		public float startWidth { get; private set; } = 1f;
-		public float endWidth { get; private set; } = 1f;
 
 		public void SetVertexCount(int count)
 		{
@@ -123,14 +119,13 @@ namespace UnityEngine
 		// An index outside the count is ignored (Unity logs an error and draws nothing for it).
 		public void SetPosition(int index, Vector3 position) { if (index >= 0 && index < points.Length) points[index] = position; }
 		public Vector3 GetPosition(int index) { return points[index]; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+		public void SetColors(Color start, Color end) { }
+		public void SetWidth(float start, float end) { }
 	}
 
 	public class Camera : Behaviour
 	{
 		public float orthographicSize { get; set; } = 5f;
-		public bool orthographic { get; set; }
 
 		// The first enabled Camera on an active GameObject tagged "MainCamera", in creation order.
 		public static Camera main

@@ -21,7 +21,6 @@ namespace UnityEngine
 
 		readonly MonoBehaviour owner;
 		readonly IEnumerator routine;
-		internal readonly string methodName;
 		internal bool done;
 		float resumeAt;
 		bool endOfFrame;
@@ -32,8 +31,6 @@ namespace UnityEngine
 		{
 			this.owner = owner;
 			this.routine = routine;
-			string typeName = routine.GetType().Name;
-			methodName = typeName.StartsWith("<") ? typeName.Substring(1, typeName.IndexOf('>') - 1) : typeName;
 			running.Add(this);
 		}
 

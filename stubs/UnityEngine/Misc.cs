@@ -28,9 +28,7 @@ namespace UnityEngine
 		}
 		public static void SetString(string key, string value) { prefs[key] = value; }
 
-		public static void DeleteKey(string key) { prefs.Remove(key); }
 		public static void DeleteAll() { prefs.Clear(); }
-		public static void Save() { }
 	}
 
 	public static class Input
@@ -138,7 +136,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 
@@ -231,13 +228,11 @@ namespace UnityEngine
 		// ---- host's part ----
 		public static Vector3 lastWireCubeCenter;
 		public static Vector3 lastWireCubeSize;
-		public static int wireCubeCount;
 
 		public static void DrawWireCube(Vector3 center, Vector3 size)
 		{
 			lastWireCubeCenter = center;
 			lastWireCubeSize = size;
-			wireCubeCount++;
 		}
 	}
 }
