@@ -1,23 +1,28 @@
-using UnityEngine;
+using System;
+using System.IO;
 using Xunit;
 
 public class StartTests
 {
 	[Fact]
-	public void J62_Example_StartsAndCompletesALevel()
+	public void J62_Example_ReadsCommandsAndPrintsTheHud()
 	{
-		Scenes.StartGame();
-		Scenes.OpenLevel("Beach", "1");
-		Host.Run(8f);
-		Scenes.Tap("SetSkipPanel");
-		Scenes.Touch("Goo");
-		Scenes.Touch("Koinz");
-		Scenes.Touch("Capsule");
-		Host.Run(3f);
-		Assert.Equal(2, Application.loadedLevel);
-		Assert.Equal("1/3", hud.Manager.goolabel.text);
-		Assert.Equal("BEACH Level 1 COMPLETE!", hud.Manager.levelcompletelabel.text);
-		Assert.True(hud.Manager.gameoverPanel[0].activeSelf);
-		Assert.True(Game.Manager.totalpoints > 0);
+		TextReader stdin = Console.In;
+		TextWriter stdout = Console.Out;
+		StringWriter output = new StringWriter();
+		try
+		{
+			Console.SetIn(new StringReader("wait 8\ntap SetSkipPanel\ntouch Goo\ntouch Koinz\ntouch Capsule\nwait 3\nkey escape\nwait 1\n"));
+			Console.SetOut(output);
+			Program.Main();
+		}
+		finally { Console.SetIn(stdin); Console.SetOut(stdout); }
+		string shown = output.ToString();
+		Assert.Contains("randomnote: ", shown);
+		Assert.Contains("goolabel: 1/3", shown);
+		Assert.Contains("levelcompletelabel: BEACH Level 1 COMPLETE!", shown);
+		Assert.Contains("panels: gameoverPanel0", shown);
+		Assert.Contains("stars: - * *; total points 351, koinz 10", shown);
+		Assert.EndsWith("the game quit" + Environment.NewLine, shown);
 	}
 }
