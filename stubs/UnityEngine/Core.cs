@@ -110,8 +110,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject(string name) : this(name, true) { }
-		internal GameObject(string name, bool wake)
+		public GameObject(string name)
 		{
 			this.name = name;
 			all.Add(this);
@@ -175,7 +174,7 @@ namespace UnityEngine
 
 		internal GameObject CloneTree(Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject go = new GameObject(name, false);
+			GameObject go = new GameObject(name);
 			map[this] = go;
 			go.tag = tag; go.layer = layer; go.isActive = isActive;
 			go.components.Clear();
