@@ -11,7 +11,6 @@ using UnityEngine;
 public abstract class UITweener : MonoBehaviour
 {
 	public enum Style { Once, Loop, PingPong }
-	// `new`: the Unity stand-in's Behaviour has an internal helper of the same name.
 	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
 
 	public Style style = Style.Once;
@@ -141,6 +140,25 @@ public abstract class UITweener : MonoBehaviour
 		return tween;
 	}
 
+	// The colour of the UIWidget on the same object, or, without one, of the Renderer's material.
+	protected Color tintColor
+	{
+		get
+		{
+			UIWidget w = GetComponent<UIWidget>();
+			if (w != null) return w.color;
+			Renderer r = GetComponent<Renderer>();
+			return r != null ? r.material.color : Color.white;
+		}
+		set
+		{
+			UIWidget w = GetComponent<UIWidget>();
+			if (w != null) { w.color = value; return; }
+			Renderer r = GetComponent<Renderer>();
+			if (r != null) r.material.color = value;
+		}
+	}
+
 	// Exact ends at 0 and 1, so a finished tween sits exactly on its value.
 	protected static float Lerp(float from, float to, float t) { return t == 1f ? to : t == 0f ? from : from + (to - from) * t; }
 	protected static Vector3 Lerp(Vector3 from, Vector3 to, float t) { return t == 1f ? to : t == 0f ? from : from + (to - from) * t; }
@@ -176,23 +194,7 @@ public class TweenColor : UITweener
 	public Color from = Color.white;
 	public Color to = Color.white;
 
-	public Color color
-	{
-		get
-		{
-			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) return w.color;
-			Renderer r = GetComponent<Renderer>();
-			return r != null ? r.material.color : Color.white;
-		}
-		set
-		{
-			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) { w.color = value; return; }
-			Renderer r = GetComponent<Renderer>();
-			if (r != null) r.material.color = value;
-		}
-	}
+	public Color color { get { return tintColor; } set { tintColor = value; } }
 
 	protected override void OnUpdate(float factor, bool isFinished) { color = Lerp(from, to, factor); }
 }
@@ -205,20 +207,8 @@ public class TweenAlpha : UITweener
 
 	public float alpha
 	{
-		get
-		{
-			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) return w.color.a;
-			Renderer r = GetComponent<Renderer>();
-			return r != null ? r.material.color.a : 1f;
-		}
-		set
-		{
-			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) { Color c = w.color; c.a = value; w.color = c; return; }
-			Renderer r = GetComponent<Renderer>();
-			if (r != null) { Color c = r.material.color; c.a = value; r.material.color = c; }
-		}
+		get { return tintColor.a; }
+		set { Color c = tintColor; c.a = value; tintColor = c; }
 	}
 
 	protected override void OnUpdate(float factor, bool isFinished) { alpha = Lerp(from, to, factor); }

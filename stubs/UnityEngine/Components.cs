@@ -10,9 +10,7 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public string playing { get; private set; }
-		public bool isPlaying { get { return playing != null; } }
 		public bool IsPlaying(string name) { return playing == name; }
-		public void Play(string name) { playing = name; }
 		public void CrossFade(string name, float fadeLength = 0.3f) { playing = name; }
 		public void Stop() { playing = null; }
 	}

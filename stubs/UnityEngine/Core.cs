@@ -143,15 +143,8 @@ namespace UnityEngine
 		{
 			if (!isActive) return;
 			foreach (Component c in components.ToArray())
-			{
-				Behaviour b = c as Behaviour;
-				if (on) { c.Wake(); if (b && b.enabled) b.CallMagic("OnEnable"); }
-				else if (b)
-				{
-					if (b.enabled) b.CallMagic("OnDisable");
-					if (b is MonoBehaviour) ((MonoBehaviour)b).StopAllCoroutines();
-				}
-			}
+				if (on) c.Enter();
+				else c.Leave();
 			foreach (Transform child in transform) child.gameObject.ActivationChanged(on);
 		}
 
@@ -161,11 +154,7 @@ namespace UnityEngine
 		{
 			if (destroyed) return;
 			foreach (Transform child in transform) child.gameObject.DestroyNow();
-			if (activeInHierarchy) foreach (Component c in components.ToArray())
-				{
-					if (c is Behaviour && ((Behaviour)c).enabled) ((Behaviour)c).CallMagic("OnDisable");
-					if (c is MonoBehaviour) ((MonoBehaviour)c).StopAllCoroutines();
-				}
+			if (activeInHierarchy) foreach (Component c in components.ToArray()) c.Leave();
 			if (transform.parent) transform.parent.children.Remove(transform);
 			foreach (Component c in components) c.destroyed = true;
 			destroyed = true;
@@ -207,11 +196,7 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type);
 			c.owner = this;
 			components.Add(c);
-			if (activeInHierarchy)
-			{
-				c.Wake();
-				if (c is Behaviour && ((Behaviour)c).enabled) ((Behaviour)c).CallMagic("OnEnable");
-			}
+			if (activeInHierarchy) c.Enter();
 			return c;
 		}
 
@@ -291,10 +276,23 @@ namespace UnityEngine
 			if (this is Behaviour) ((Behaviour)this).CallMagic("Awake");
 		}
 
+		// Into an active hierarchy: Awake the first time, then OnEnable for an enabled behaviour.
+		internal void Enter()
+		{
+			Wake();
+			if (this is Behaviour && ((Behaviour)this).enabled) ((Behaviour)this).CallMagic("OnEnable");
+		}
+
+		// Out of an active hierarchy: OnDisable for an enabled behaviour, and its coroutines stop.
+		internal void Leave()
+		{
+			if (this is Behaviour && ((Behaviour)this).enabled) ((Behaviour)this).CallMagic("OnDisable");
+			if (this is MonoBehaviour) ((MonoBehaviour)this).StopAllCoroutines();
+		}
+
 		internal void DestroyComponent()
 		{
-			if (this is Behaviour && ((Behaviour)this).enabled && owner.activeInHierarchy) ((Behaviour)this).CallMagic("OnDisable");
-			if (this is MonoBehaviour) ((MonoBehaviour)this).StopAllCoroutines();
+			if (owner.activeInHierarchy) Leave();
 			destroyed = true;
 			owner.components.Remove(this);
 		}
@@ -312,7 +310,7 @@ namespace UnityEngine
 				if (isEnabled == value) return;
 				isEnabled = value;
 				if (owner == null || !owner.activeInHierarchy || destroyed) return;
-				if (value) { Wake(); CallMagic("OnEnable"); }
+				if (value) Enter();
 				else CallMagic("OnDisable");
 			}
 		}

@@ -38,8 +38,7 @@ namespace UnityEngine
 		{
 			if (done) return;
 			frameStepped = Time.frameCount;
-			bool more;
-			more = routine.MoveNext();
+			bool more = routine.MoveNext();
 			if (done) return;
 			if (!more) { Stop(); return; }
 			object current = routine.Current;

@@ -42,7 +42,7 @@ namespace UnityEngine
 		// ---- host's part ----
 
 		/// <summary>Host's part: the key goes down at the start of the next frame.</summary>
-		public static void PressKey(KeyCode key) { queued.Add(key); }
+		internal static void PressKey(KeyCode key) { queued.Add(key); }
 
 		/// <summary>Called by the frame loop at the start of each frame: queued keys become "down this frame".</summary>
 		internal static void NextFrame()

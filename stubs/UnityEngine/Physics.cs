@@ -112,10 +112,9 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
+		public const int DefaultRaycastLayers = -5, AllLayers = -1;
 
-		static Vector3 gravityValue = new Vector3(0f, -9.81f, 0f);
-		public static Vector3 gravity { get { return gravityValue; } set { gravityValue = value; } }
+		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
 		// Triggers count too (Unity's default: queries hit triggers).
 		static IEnumerable<Collider> Colliders(int layerMask)
@@ -172,7 +171,7 @@ namespace UnityEngine
 			// In the box's own frame it is axis-aligned: [-h, h] on each axis.
 			double[] o = D(inverse * (origin - centre)), d = D(inverse * direction), h = D(half);
 			double r = round + radius, r2 = r * r;
-			if (Distance2(o, d, h, 0) <= r2) return -1;
+			if (Distance2(o, h) <= r2) return -1;
 			// Between the points where the path crosses a face plane the same axes lie outside the box, so there the
 			// squared distance to the box is a single quadratic in t; the first root of it equal to r2 is the touch.
 			List<double> cuts = new List<double> { 0, maxDistance };
@@ -226,12 +225,13 @@ namespace UnityEngine
 			return double.NaN;
 		}
 
-		static double Distance2(double[] o, double[] d, double[] h, double t)
+		// The squared distance from point o to the box [-h, h].
+		static double Distance2(double[] o, double[] h)
 		{
 			double sum = 0;
 			for (int i = 0; i < 3; i++)
 			{
-				double e = Math.Max(0, Math.Abs(o[i] + t * d[i]) - h[i]);
+				double e = Math.Max(0, Math.Abs(o[i]) - h[i]);
 				sum += e * e;
 			}
 			return sum;
