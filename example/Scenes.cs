@@ -78,7 +78,7 @@ public static class Scenes
 		}
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
-			if (f.IsDefined(typeof(HideInInspector), false) || Array.IndexOf(skip.Split(' '), f.Name) >= 0 || f.DeclaringType.Assembly != typeof(Game).Assembly || f.DeclaringType.Namespace == "UnityEngine") continue;
+			if (f.IsDefined(typeof(HideInInspector), false) || Array.IndexOf(skip.Split(' '), f.Name) >= 0) continue;
 			Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 			if (!typeof(Object).IsAssignableFrom(type)) continue;
 			if (!f.FieldType.IsArray) { if (!(Object)f.GetValue(c)) f.SetValue(c, Placeholder(type, f.Name, c.gameObject)); continue; }
@@ -228,8 +228,8 @@ public static class Scenes
 		h.EndScreenObj = Panel("EndScreenObj", hudObj, 4000f);
 		h.ZoneScreenObj = Panel("ZoneScreenObj", hudObj, 4000f);
 		h.poweruppanel = Panel("poweruppanel", hudObj, -500f);
-		h.startingpoint = Panel("startingpoint", null, 0f);
-		h.FromToObj = new[] { Panel("ScanFrom", null, 20f), Panel("ScanTo", null, 0f) };
+		h.startingpoint = Make("startingpoint", null);
+		h.FromToObj = new[] { Make("ScanFrom", null), Make("ScanTo", null) };
 		h.FromToObj[0].transform.localPosition = new Vector3(10f, 20f, -10f);
 		h.FromToObj[1].transform.localPosition = new Vector3(0f, 0f, -10f);
 		h.StarsObj = new UISprite[3];
@@ -257,14 +257,12 @@ public static class Scenes
 
 	static GameObject LevelObject(string name, Vector3 position, hitObstacles.TypeList type)
 	{
-		GameObject go = Make(name, null, typeof(SphereCollider));
+		GameObject go = Make(name, null, typeof(SphereCollider), typeof(hitObstacles));
 		go.transform.localPosition = position;
-		go.SetActive(false);
-		hitObstacles obstacle = go.AddComponent<hitObstacles>();
+		hitObstacles obstacle = go.GetComponent<hitObstacles>();
 		obstacle.type = type;
 		obstacle.sphersize = 0.5f;
 		Fill(obstacle, "", "EffectObj");
-		go.SetActive(true);
 		return go;
 	}
 
