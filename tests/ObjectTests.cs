@@ -13,6 +13,13 @@ public class ObjectTests
 		return GameObject.FindWithTag("Player").GetComponent<playerController>();
 	}
 
+	// The player lands on top of g: both sides get the contact, as Unity's physics would send it.
+	static void Land(playerController p, GameObject g)
+	{
+		p.SendMessage("OnCollisionEnter", new Collision(g.GetComponent<Collider>(), new[] { new ContactPoint(g.transform.position, Vector3.up) }));
+		g.SendMessage("OnCollisionEnter", new Collision(p.GetComponent<Collider>()));
+	}
+
 	[Fact]
 	public void J35_BreakablePlatform_BreaksFadesAndGoes()
 	{
@@ -64,8 +71,7 @@ public class ObjectTests
 		Collapsing c = g.GetComponent<Collapsing>();
 		Scenes.Fill(c, "breakingtexture 4");
 		Host.Frame(F);
-		p.SendMessage("OnCollisionEnter", new Collision(g.GetComponent<Collider>(), new[] { new ContactPoint(g.transform.position, Vector3.up) }));
-		g.SendMessage("OnCollisionEnter", new Collision(p.GetComponent<Collider>()));
+		Land(p, g);
 		Assert.Same(g.transform, p.transform.parent);
 		Host.Run(0.45f);
 		Assert.Same(c.breakingtexture[1], g.renderer.material.mainTexture);
@@ -90,8 +96,7 @@ public class ObjectTests
 		Animation a = g.GetComponent<Animation>();
 		Host.Frame(F);
 		Assert.Equal("base", a.playing);
-		p.SendMessage("OnCollisionEnter", new Collision(g.GetComponent<Collider>(), new[] { new ContactPoint(g.transform.position, Vector3.up) }));
-		g.SendMessage("OnCollisionEnter", new Collision(p.GetComponent<Collider>()));
+		Land(p, g);
 		Assert.True(p.isCollapse);
 		Host.Run(0.75f);
 		Assert.Equal("first", a.playing);
@@ -154,8 +159,7 @@ public class ObjectTests
 		Host.Run(0.4f);
 		Transform sparks = g.transform.FindChild("Sparks(Clone)");
 		Assert.Equal(new Vector3(0f, 0f, -3f), sparks.localPosition);
-		p.SendMessage("OnCollisionEnter", new Collision(g.GetComponent<Collider>(), new[] { new ContactPoint(g.transform.position, Vector3.up) }));
-		g.SendMessage("OnCollisionEnter", new Collision(p.GetComponent<Collider>()));
+		Land(p, g);
 		Assert.True(new Vector3(-17f, 0f, 0f) == p.rigidbody.velocity);
 		Assert.False(p.rigidbody.useGravity);
 		Assert.Equal(90f, p.transform.localEulerAngles.z, 3);
