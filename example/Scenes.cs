@@ -14,7 +14,8 @@ public static class Scenes
 		"SetPause", "BackMenu", "RestartGame", "SetSkipPanel", "ContinueGame", "NextLevel", "BuyLockables", "GoToShop",
 		"SetPowerupPanel", "SetPowerup", "UsePwrUp", "SetPowerupInGame", "SetConfirmPanel", "BuyPowerupNow", "BuyPremium",
 		"SetPremiumPanel", "SetFBShare", "StickeezFound", "EndScreenPanel", "SetZone3Panel", "backTutotialButton",
-		"nextTutorilaButton", "CloseTutorial", "SetGameOverPanel", "SetContinuesubPanel", "SetMenusubPanel", "SetRetrysubPanel" };
+		"nextTutorilaButton", "CloseTutorial", "SetGameOverPanel", "SetContinuesubPanel", "SetMenusubPanel", "SetRetrysubPanel",
+		"SetWarningPanel", "SetExtraPanel" };
 
 	// A fresh world: the game scene (0), the menu (1, no scripts of this project), the level scenes and the prefabs.
 	public static void Setup()
@@ -25,6 +26,10 @@ public static class Scenes
 		foreach (Level.Levels zone in ZoneTable())
 			foreach (Level.contents row in zone.level) Host.RegisterScene(row.sceneNum, () => BuildLevel());
 		Host.RegisterPrefab("Stikeez/Series1/" + PlayerPrefab, BuildPlayerPrefab());
+		Host.RegisterPrefab("Stikeez/Series2/" + PlayerPrefab, BuildPlayerPrefab());
+		GameObject font = new GameObject("English");
+		font.AddComponent<UIFont>();
+		Host.RegisterPrefab("Fonts/English", font);
 		Host.RegisterPrefab("System/LanguageManager", LanguageManager(false));
 	}
 
@@ -110,8 +115,8 @@ public static class Scenes
 	public static Level.Levels[] ZoneTable()
 	{
 		Level.Levels beach = new Level.Levels(), sea = new Level.Levels(), desert = new Level.Levels();
-		beach.zoneName = "Beach"; beach.level = new[] { Row("1", 2, true), Row("2", 3), Row("3", 4) };
-		sea.zoneName = "Sea"; sea.level = new[] { Row("1", 5) };
+		beach.zoneName = "Beach"; beach.level = new[] { Row("1", 2, true), Row("2", 3, true), Row("3", 4) };
+		sea.zoneName = "Sea"; sea.level = new[] { Row("1", 5, true) };
 		desert.zoneName = "Desert"; desert.level = new[] { Row("1", 6) };
 		return new[] { beach, sea, desert };
 	}
@@ -157,6 +162,9 @@ public static class Scenes
 		root.AddComponent<FacebookSocial>();
 		Game game = root.AddComponent<Game>();
 		game.SeriesType = "series1";
+		game.amountcontinue = 50;
+		game.priceairtank = 60; game.priceantihazard = 100; game.priceforcefield = 80;
+		game.priceghostmode = 120; game.pricemagnet = 20; game.pricesupercharge = 100;
 		game.loadingfxvalue = new[] { new Vector3(1f, 1f, 1f), new Vector3(2f, 2f, 1f) };
 		Fill(game, "loadingfxmat 2, DeathSound 3");
 		game.fadeColor.enabled = false;
@@ -228,7 +236,10 @@ public static class Scenes
 		h.EndScreenObj = Panel("EndScreenObj", hudObj, 4000f);
 		h.ZoneScreenObj = Panel("ZoneScreenObj", hudObj, 4000f);
 		h.poweruppanel = Panel("poweruppanel", hudObj, -500f);
-		h.startingpoint = Make("startingpoint", null);
+		h.startingpoint = Make("Start", null);
+		Transform ground = Make("Cube", null, typeof(BoxCollider)).transform;
+		ground.localPosition = new Vector3(0f, -1f, 0f);
+		ground.localScale = new Vector3(8f, 1f, 1f);
 		h.FromToObj = new[] { Make("ScanFrom", null), Make("ScanTo", null) };
 		h.FromToObj[0].transform.localPosition = new Vector3(10f, 20f, -10f);
 		h.FromToObj[1].transform.localPosition = new Vector3(0f, 0f, -10f);
@@ -240,14 +251,16 @@ public static class Scenes
 		}
 		GameObject powerUp = Make("PowerUp", hudObj, typeof(Animation));
 		h.powerUpSprite = Make("powerUpSprite", powerUp, typeof(UISprite)).GetComponent<UISprite>();
-		Fill(h, "pausePanel 2, gameoverPanel 2, SwipeAnimation 2, HandCursors 2, premiumamount 4, powerupcountlabel 6, pwrupspritepanel 6, spritepremium 4", "target targetHit confirmButtonEvent");
+		Fill(h, "pausePanel 2, gameoverPanel 2, SwipeAnimation 2, HandCursors 3, premiumamount 4, powerupcountlabel 6, pwrupspritepanel 6, spritepremium 4", "target targetHit confirmButtonEvent");
 		foreach (string handler in HudButtons)
 		{
 			ButtonEvent button = Make(handler, hudObj, typeof(ButtonEvent)).GetComponent<ButtonEvent>();
 			button.target = hudObj;
 			button.functionName = handler;
 			if (handler == "BuyPowerupNow") h.confirmButtonEvent = button;
+			if (handler == "SetWarningPanel" || handler == "SetExtraPanel") button.param = "none";
 		}
+		h.oxygenPanel.transform.localPosition = new Vector3(0f, -100f, 0f);
 		foreach (GameObject panel in h.pausePanel.Concat(h.gameoverPanel).Concat(new[] { h.tutorialPanel, h.PanelBG, h.loadingPanel }))
 			panel.SetActive(false);
 
@@ -267,25 +280,63 @@ public static class Scenes
 	}
 
 	// Taps the hud button of that name, as NGUI sends OnClick to a tapped button.
-	// The param, when given, is what the button carries; else it keeps its own.
-	public static void Tap(string name, string param = null)
+	// The param, when given, is what the button carries; else it keeps its own. False if there is no such button.
+	public static bool Tap(string name, string param = null)
 	{
 		GameObject button = GameObject.Find(name);
+		if (!button || !button.GetComponent<ButtonEvent>()) return false;
 		if (param != null) button.GetComponent<ButtonEvent>().param = param;
 		button.SendMessage("OnClick");
 		Host.Frame(1f / 60f);
+		return true;
 	}
 
-	// Moves the player's Hit onto the object and sends the trigger contact, as Unity's physics would.
-	public static void Touch(string name)
+	// Moves the player's Hit onto the object and sends the trigger contact, as Unity's physics would. False if there is
+	// no such object with a collider.
+	public static bool Touch(string name)
 	{
 		GameObject target = GameObject.Find(name);
+		if (!target || !target.GetComponent<Collider>()) return false;
 		GameObject player = GameObject.FindWithTag("Player");
 		GameObject hit = player.transform.FindChild("Hit").gameObject;
 		player.transform.position += target.transform.position - hit.transform.position;
 		Collider other = target.GetComponent<Collider>();
 		hit.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
 		hit.SendMessage("OnTriggerStay", other, SendMessageOptions.DontRequireReceiver);
+		Host.Frame(1f / 60f);
+		return true;
+	}
+
+	// Puts the player on the surface, on its top under the player, and sends the landing contacts as Unity's physics
+	// would: OnCollisionEnter to the player with the contact and the surface's normal, and the player's collider to
+	// the surface. False if there is no such object with a collider.
+	public static bool Land(string name)
+	{
+		GameObject surface = GameObject.Find(name);
+		if (!surface || !surface.GetComponent<Collider>()) return false;
+		GameObject player = GameObject.FindWithTag("Player");
+		BoxCollider box = surface.GetComponent<BoxCollider>();
+		Vector3 normal = surface.transform.up;
+		Vector3 top = surface.transform.position + normal * (box ? box.size.y * surface.transform.lossyScale.y / 2f : 0f);
+		Vector3 point = player.transform.position - normal * Vector3.Dot(player.transform.position - top, normal);
+		player.transform.position = point + normal * player.GetComponent<SphereCollider>().radius;
+		player.SendMessage("OnCollisionEnter", new Collision(surface.collider, new[] { new ContactPoint(point, normal) }), SendMessageOptions.DontRequireReceiver);
+		surface.SendMessage("OnCollisionEnter", new Collision(player.collider, new[] { new ContactPoint(point, -normal) }), SendMessageOptions.DontRequireReceiver);
+		Host.Frame(1f / 60f);
+		return true;
+	}
+
+	// Presses on the player, moves the pointer dx, dy screen pixels over a few frames and lets go, as Unity would.
+	public static void Drag(float dx, float dy)
+	{
+		Host.Press(GameObject.FindWithTag("Player"));
+		Host.Frame(1f / 60f);
+		for (int i = 0; i < 10; i++)
+		{
+			Host.MovePointer(dx / 10f, dy / 10f);
+			Host.Frame(1f / 60f);
+		}
+		Host.Release();
 		Host.Frame(1f / 60f);
 	}
 }

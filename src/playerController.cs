@@ -1252,6 +1252,64 @@ public class playerController : MonoBehaviour
 		}
 	}
 	
+	// Unity sends these while the pointer presses the player: pulling back aims the launch the other way, as a
+	// slingshot. Only a ready, living player in play can be dragged.
+	void OnMouseDown(){
+		if(!isReady || isDead) return;
+		if(!isTest && (Game.Manager.PauseGame || Game.Manager.isGameOver || hud.Manager.isTutorial || hud.Manager.isScanning || Game.Manager.isSeen)) return;
+		
+		isDragged = true;
+		isHold = true;
+		if(!isTest) Game.Manager.isHold = true;
+		dir = Vector3.zero;
+		startPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		startPoint.z = 0f;
+	}
+	
+	void OnMouseDrag(){
+		if(!isDragged) return;
+		
+		pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		pos.z = 0f;
+		dir = Vector3.ClampMagnitude(startPoint - pos, 5.5f);
+		// Below 90 degrees from the surface normal the launch leaves the surface; at 90 or more it goes along or
+		// into it.
+		startAngle = Vector3.Angle(transform.up, dir);
+		orientationAngle = Vector3.Angle(transform.right, dir);
+		if(startAngle < 90f){
+			PullMe();
+		}else{
+			CompressMe();
+		}
+	}
+	
+	void OnMouseUp(){
+		if(!isDragged) return;
+		
+		isDragged = false;
+		if(dir != Vector3.zero){
+			vel = dir * compressforce;
+			gameObject.rigidbody.useGravity = true;
+			FreezePlayerRotation(false);
+			transform.parent = null;
+			isGrounded = false;
+			isReady = false;
+			isSliding = false;
+			gameObject.rigidbody.velocity = vel;
+			
+			if(startAngle < 90f){
+				StopFlightSound("launch", "stretch");
+			}else{
+				StopFlightSound("launch", "compress");
+			}
+			ReturnToNormal();
+			if(!isTest) hud.Manager.CountMoves();
+		}else{
+			isHold = false;
+			if(!isTest) Game.Manager.isHold = false;
+		}
+	}
+	
 	public void PullMe(){
 		if(ScootchObj != null) stretchScript.from = stretchFrom;
 		
@@ -1564,6 +1622,7 @@ public class playerController : MonoBehaviour
 		case "ghostmode":
 		break;
 		
+		case "magnet":
 		case "goomagnet":
 			if(!fxmagnet){
 				fxmagnet = Instantiate(hud.Manager.prefabmagnet, Vector3.zero, Quaternion.identity) as GameObject;

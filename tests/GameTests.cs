@@ -188,7 +188,7 @@ public class GameTests
 		Assert.False(z[0].level[2].isUnlock);
 		Assert.Equal(0, PlayerPrefs.GetInt("Desert1_besttime", -1));
 		Assert.True(z[0].level[0].isReadTutorials);
-		Assert.False(PlayerPrefs.HasKey("Beach2_isreadtutorials"));
+		Assert.False(PlayerPrefs.HasKey("Beach3_isreadtutorials"));
 	}
 
 	[Fact]
@@ -214,11 +214,10 @@ public class GameTests
 		lang.SetLanguage("English");
 		lang.ReloadLanguage();
 		Assert.Equal(2, raised);
-		GameObject font = Scenes.Make("Big", null, typeof(UIFont));
-		Host.RegisterPrefab("Fonts/Big", font);
+		GameObject font = (GameObject)Resources.Load("Fonts/English", typeof(GameObject));
 		UILabel label = Scenes.Make("Label", null, typeof(UILabel)).GetComponent<UILabel>();
 		UISprite sprite = Scenes.Make("Sprite", null, typeof(UISprite)).GetComponent<UISprite>();
-		lang.Localize("RandomNote_8", label, "Big");
+		lang.Localize("RandomNote_8", label, "");
 		lang.Localize("RandomNote_8", sprite, "none");
 		Assert.Equal("SOME STICKEEZ CAN BREAK THROUGH CERTAIN WALLS.", label.text);
 		Assert.Same(font.GetComponent<UIFont>(), label.font);

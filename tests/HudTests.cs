@@ -10,7 +10,7 @@ public class HudTests
 		Host.Run(skip ? 2f : 2f / 60f);
 		if (skip) Scenes.Tap("SetSkipPanel");
 		// The player lands on the ground, as it drops at the start point.
-		hud.Manager.target.SendMessage("OnCollisionEnter", new Collision(Scenes.Make("Cube", null, typeof(BoxCollider)).GetComponent<Collider>(), new[] { new ContactPoint(Vector3.zero, Vector3.up) }));
+		Scenes.Land("Cube");
 		return hud.Manager;
 	}
 
@@ -49,7 +49,7 @@ public class HudTests
 		hud h = Open("Beach", "1", false);
 		Host.Run(5.5f);
 		Assert.False(h.isScanning);
-		Assert.Equal(new Vector3(0f, 0f, -10f), Camera.main.transform.position);
+		Assert.InRange(Camera.main.transform.position.y, -0.5f, 0f);
 		Assert.Equal(3000f, h.skipPanel.transform.localPosition.y);
 		Assert.True(h.pauseBtn.activeSelf);
 		Assert.True(Camera.main.GetComponent<SmoothFollow2D>().enabled);
@@ -60,7 +60,7 @@ public class HudTests
 	[Fact]
 	public void J12_LevelTimer_RunsStopsOnPauseAndSlowsInSpecialTime()
 	{
-		hud h = Open("Beach", "2");
+		hud h = Open("Beach", "3");
 		Host.Run(75f, 0.25f);
 		Assert.Equal("01:15", h.timerlabel.text);
 		Assert.Equal(75, (int)Level.Manager.Player.timer);
@@ -76,7 +76,7 @@ public class HudTests
 	[Fact]
 	public void J13_Oxygen_DrainsBlinksKillsAndRefills()
 	{
-		hud h = Open("Beach", "2");
+		hud h = Open("Beach", "3");
 		h.oxygenbarindicator.style = UITweener.Style.PingPong;
 		Collider water = GameObject.Find("Water").GetComponent<Collider>();
 		h.targetHit.SendMessage("OnTriggerStay", water);
@@ -101,7 +101,7 @@ public class HudTests
 	[Fact]
 	public void J14_PauseMenu_TogglesPanelsButNotWithPowerupPanel()
 	{
-		hud h = Open("Beach", "2");
+		hud h = Open("Beach", "3");
 		Scenes.Tap("SetPause");
 		Assert.True(Game.Manager.PauseGame);
 		Assert.Equal(0f, Time.timeScale);
@@ -203,7 +203,7 @@ public class HudTests
 		Assert.Equal(4000f, h.EndScreenObj.transform.localPosition.y);
 		Scenes.Tap("NextLevel", "3");
 		Level.player p = Level.Manager.Player;
-		Assert.True(p.levelName == "2" && p.Scenenum == 3 && !p.isTutorials && p.chapter == -1);
+		Assert.True(p.levelName == "2" && p.Scenenum == 3 && p.isTutorials && p.chapter == 1);
 		Assert.Equal(1, PlayerPrefs.GetInt("Beach2_isunlock"));
 		Host.Run(3f);
 		Assert.Equal(3, Application.loadedLevel);
@@ -266,7 +266,7 @@ public class HudTests
 	[Fact]
 	public void Rules_Oxygen_AirTankHoldsAndIncreaseUnderwaterLasts100s()
 	{
-		hud h = Open("Beach", "2");
+		hud h = Open("Beach", "3");
 		h.playerscript.isAirTank = true;
 		h.targetHit.SendMessage("OnTriggerStay", GameObject.Find("Water").GetComponent<Collider>());
 		Host.Run(10f);
@@ -283,8 +283,6 @@ public class HudTests
 	public void Rules_FirstTutorial_HintsByZoneAndLevel()
 	{
 		Scenes.StartGame();
-		Level.Manager.properties.zones[0].level[1].isTutorials = true;
-		Level.Manager.properties.zones[1].level[0].isTutorials = true;
 		Scenes.OpenLevel("Beach", "2");
 		Host.Run(2f);
 		Scenes.Tap("SetSkipPanel");

@@ -160,7 +160,8 @@ public class LevelObjectTests
 		GameObject yeti = Scenes.Make("Yetti", null, typeof(Animation), typeof(YettiAttack));
 		YettiAttack attack = yeti.GetComponent<YettiAttack>();
 		attack.animation = yeti.animation;
-		attack.layer = 1;
+		player.layer = 8;
+		attack.layer = 1 << 8;
 		attack.parentObj = yeti;
 		yeti.transform.position = player.transform.position + new Vector3(0f, -12f, 0f);
 		Host.Frame(1f / 60f);

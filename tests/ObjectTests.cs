@@ -13,6 +13,17 @@ public class ObjectTests
 		return GameObject.FindWithTag("Player").GetComponent<playerController>();
 	}
 
+	// The player in play, landed on the ground and ready to be dragged, the camera come to it.
+	static playerController InPlay()
+	{
+		playerController p = Lvl();
+		Scenes.Tap("SetSkipPanel");
+		Scenes.Tap("CloseTutorial", "close");
+		Scenes.Land("Cube");
+		Host.Run(3f);
+		return p;
+	}
+
 	// The player lands on top of g: both sides get the contact, as Unity's physics would send it.
 	static void Land(playerController p, GameObject g)
 	{
@@ -23,37 +34,37 @@ public class ObjectTests
 	[Fact]
 	public void J35_BreakablePlatform_BreaksFadesAndGoes()
 	{
-		playerController p = Lvl();
+		playerController p = InPlay();
 		GameObject b = Scenes.Make("Breakable", null, typeof(Animation), typeof(BoxCollider), typeof(BreakablePlatform));
 		Renderer piece = Scenes.Make("piece", Scenes.Make("part", b), typeof(Renderer)).GetComponent<Renderer>();
 		b.transform.position = p.transform.position + Vector3.right;
 		Host.Frame(F);
 		Assert.Equal("idle", b.GetComponent<Animation>().playing);
-		p.startAngle = 90f;
-		Host.Frame(F);
+		Scenes.Drag(0f, 100f);
 		Assert.Equal("break", b.GetComponent<Animation>().playing);
 		Assert.False(b.GetComponent<BoxCollider>().enabled);
-		Host.Run(0.3f);
+		Host.Run(0.12f);
 		Assert.InRange(piece.material.color.a, 0.2f, 0.5f);
 		Assert.True(b.activeSelf);
-		Host.Run(0.3f);
+		Host.Run(0.35f);
 		Assert.False(b.activeSelf);
 	}
 
 	[Fact]
 	public void J35_BreakablePlatform_AngleGhostWallSupercharger()
 	{
-		playerController p = Lvl();
+		playerController p = InPlay();
 		GameObject b = Scenes.Make("Breakable", null, typeof(Animation), typeof(BoxCollider), typeof(BreakablePlatform));
 		BoxCollider box = b.GetComponent<BoxCollider>();
 		b.transform.position = p.transform.position + Vector3.right;
 		Host.Run(0.1f);
-		p.isGhostMode = true; p.startAngle = 90f;
+		p.isGhostMode = true;
 		Host.Frame(F);
 		Assert.True(box.isTrigger);
 		p.isGhostMode = false; p.isOnBreakableWall = true;
-		Host.Frame(F);
+		Scenes.Drag(0f, 100f);
 		Assert.False(box.isTrigger);
+		Assert.Equal("idle", b.GetComponent<Animation>().playing);
 		p.isOnBreakableWall = false; p.BreakableEnable = false;
 		Host.Frame(F);
 		Assert.Equal("idle", b.GetComponent<Animation>().playing);
@@ -131,12 +142,13 @@ public class ObjectTests
 	[Fact]
 	public void J38_TrapDoor_VerticalLetsGoAndPauses()
 	{
-		playerController p = Lvl();
+		playerController p = InPlay();
 		TrapDoor d = Scenes.Make("TrapDoor", null, typeof(TrapDoor)).GetComponent<TrapDoor>();
 		d.isVertical = true; d.interval = 1f; d.offset = 10f;
 		Host.Run(1.75f);
 		Assert.Equal(90f, d.transform.localEulerAngles.z, 3);
-		p.isDragged = p.onRotating = true;
+		Host.Press(p.gameObject);
+		p.onRotating = true;
 		Host.Run(1f);
 		Assert.Equal(270f, d.transform.localEulerAngles.z, 3);
 		Assert.False(p.isDragged);

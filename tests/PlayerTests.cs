@@ -54,13 +54,6 @@ public class PlayerTests
 		Assert.Equal(p.slideDrag, p.rigidbody.drag);
 		Land(p, "WaterLava", Vector3.up);
 		Assert.False(p.isGrounded);
-		p.startAngle = 100f;
-		Land(p, "Breakable", Vector3.up);
-		Assert.False(p.isGrounded);
-		p.startAngle = 45f;
-		Land(p, "Breakable", Vector3.up);
-		Assert.True(p.isGrounded && p.isOnBreakableWall);
-		p.isGrounded = false;
 		p.rigidbody.velocity = new Vector3(3f, -4f, 0f);
 		Land(p, "Bounce", Vector3.up);
 		Assert.Equal(new Vector3(3f, 15f, 0f), p.rigidbody.velocity);
@@ -73,40 +66,79 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J29_Aiming_StretchBendAndPrediction()
+	public void J28_Breakable_LandsOnlyAfterALaunchAwayFromTheSurface()
 	{
 		playerController p = Play();
-		Land(p, "Cube", Vector3.up);
-		Host.Run(0.5f);
+		Scenes.Land("Cube");
+		Host.Run(0.3f);
+		Scenes.Drag(0f, 100f);
+		Assert.Equal(180f, p.startAngle, 1);
+		Assert.Equal(p.compressFrom, p.ScootchObj.GetComponent<MegaStretch>().from);
+		Assert.True(p.trajectorysound.isPlaying && !p.weesound.isPlaying);
+		Land(p, "Breakable", Vector3.right);
+		Assert.False(p.isGrounded);
+		Scenes.Land("Cube");
+		Host.Run(0.3f);
+		Scenes.Drag(0f, -100f);
+		Land(p, "Breakable", Vector3.right);
+		Assert.True(p.isGrounded && p.isOnBreakableWall);
+	}
+
+	[Fact]
+	public void J29_Launch_DragAimsPreviewsAndFlings()
+	{
+		playerController p = Play();
+		Scenes.Land("Cube");
+		Host.Run(0.3f);
 		MegaStretch stretch = p.ScootchObj.GetComponent<MegaStretch>();
-		MegaBend bend = p.ScootchObj.GetComponent<MegaBend>();
-		p.isDragged = p.isHold = true;
-		p.dir = new Vector3(2f, 2f, 0f);
-		p.startAngle = p.orientationAngle = 45f;
-		p.PullMe();
-		Assert.Equal(2.5f, stretch.amount);
-		Assert.Equal(-45f, bend.angle);
-		Assert.True(p.ScootchObj.activeSelf);
-		Host.Frame(1f / 60f);
-		Assert.Equal(180, p.predictionLine.positionCount);
 		Transform wall = Scenes.Make("Wall", null, typeof(BoxCollider)).transform;
 		wall.position = new Vector3(3f, 0f, 0f);
 		wall.localScale = new Vector3(1f, 10f, 1f);
-		Host.Run(1f);
+		// Pulled back down and left: aimed up and right, away from the ground.
+		Host.Press(p.gameObject);
+		for (int i = 0; i < 10; i++)
+		{
+			Host.MovePointer(-15f, -15f);
+			Host.Frame(1f / 60f);
+		}
+		Assert.True(p.isDragged && p.isHold && Game.Manager.isHold);
+		Assert.True(p.dir.x > 0f && p.dir.y > 0f);
+		Assert.InRange(p.startAngle, 30f, 60f);
+		Assert.Equal(2.5f, stretch.amount);
 		Assert.InRange(p.predictionLine.positionCount, 5, 30);
 		Assert.True(p.predictionLine.GetPosition(p.predictionLine.positionCount - 1).x < 2.5f);
 		Assert.Equal("steady", p.ScootchAnim.GetComponent<Animation>().playing);
-		Assert.Equal(p.CameraMax, Camera.main.orthographicSize);
-		Host.Run(1.1f);
+		Host.Run(2.1f);
 		Assert.Equal("stretch", p.ScootchAnim.GetComponent<Animation>().playing);
-		p.orientationAngle = 250f;
-		p.CompressMe();
-		Assert.Equal(-2.5f, stretch.amount);
-		Assert.Equal(-110f, bend.angle);
-		Assert.Equal(p.compressFrom, stretch.from);
-		p.startAngle = 90f;
+		Assert.Equal(p.CameraMax, Camera.main.orthographicSize);
+		Host.Release();
 		Host.Frame(1f / 60f);
-		Assert.Equal(0, p.predictionLine.positionCount);
+		Assert.False(p.isDragged || p.isGrounded || p.isReady);
+		Assert.Equal(p.dir * p.compressforce, p.rigidbody.velocity);
+		Assert.True(p.rigidbody.useGravity && p.weesound.isPlaying);
+		Assert.Equal(0f, stretch.amount);
+		Assert.Equal("1/5", hud.Manager.movelabel.text);
+	}
+
+	[Fact]
+	public void J29_Launch_OnlyAReadyPlayerInPlayAndOnlyWhenPulled()
+	{
+		playerController p = Play();
+		Scenes.Drag(0f, -100f);
+		Assert.False(p.isHold);
+		Scenes.Land("Cube");
+		Host.Run(0.3f);
+		Scenes.Tap("SetPause");
+		Scenes.Drag(0f, -100f);
+		Assert.False(p.isHold);
+		Scenes.Tap("SetPause");
+		Host.Press(p.gameObject);
+		Host.Frame(1f / 60f);
+		Host.Release();
+		Host.Frame(1f / 60f);
+		Assert.True(p.isReady && !p.isHold && !Game.Manager.isHold);
+		Assert.Equal(Vector3.zero, p.rigidbody.velocity);
+		Assert.Equal("0/5", hud.Manager.movelabel.text);
 	}
 
 	[Fact]
@@ -376,5 +408,7 @@ public class PlayerTests
 		C(hitObstacles.TypeList.crateStikee, "default3");
 		Assert.Equal(2075, lp.earnpoints);
 		Assert.True(lp.earnkoinz == 10 ^ hud.Manager.powerUpSprite.spriteName.StartsWith("PWR-"));
+		C(hitObstacles.TypeList.cratepwrup, "magnet");
+		Assert.True(p.isMagnet && p.ScootchAnim.transform.FindChild("prefabmagnet(Clone)").gameObject.activeSelf);
 	}
 }

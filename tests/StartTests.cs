@@ -12,7 +12,7 @@ public class StartTests
 		StringWriter output = new StringWriter();
 		try
 		{
-			Console.SetIn(new StringReader("wait 8\ntap SetSkipPanel\ntouch Goo\ntouch Koinz\ntouch Capsule\nwait 3\nkey escape\nwait 1\n"));
+			Console.SetIn(new StringReader("wait 8\ntap CloseTutorial close\nland Cube\nwait 0.5\ndrag 0 -150\ntouch Goo\ntouch Koinz\ntap CloseTutorial close\ntouch Capsule\nwait 3\nwait x\nkey escape\nwait 1\n"));
 			Console.SetOut(output);
 			Program.Main();
 		}
@@ -20,9 +20,11 @@ public class StartTests
 		string shown = output.ToString();
 		Assert.Contains("randomnote: ", shown);
 		Assert.Contains("goolabel: 1/3", shown);
+		Assert.Contains("movelabel: 1/5", shown);
 		Assert.Contains("levelcompletelabel: BEACH Level 1 COMPLETE!", shown);
 		Assert.Contains("panels: gameoverPanel0", shown);
-		Assert.Contains("stars: - * *; total points 351, koinz 10", shown);
+		Assert.Contains("stars: - * *; total points 331, koinz 10", shown);
+		Assert.Contains("commands: tap NAME [VALUE], touch NAME, land NAME, drag DX DY, wait SECONDS, key NAME", shown);
 		Assert.EndsWith("the game quit" + Environment.NewLine, shown);
 	}
 }

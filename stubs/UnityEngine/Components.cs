@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): animation, audio, particles, renderers, materials, shaders, textures
-// and cameras. Plain: it draws nothing, plays no sound and animates nothing; it keeps the state the scripts set
+// and cameras (orthographic, over a screen of fixed size). Plain: it draws nothing, plays no sound and animates nothing; it keeps the state the scripts set
 // (current clip, playing flags, colours, textures, line points, zoom) so that it can be read back.
 using System;
 using System.Collections.Generic;
@@ -136,6 +136,23 @@ namespace UnityEngine
 							if (c.enabled) return c;
 				return null;
 			}
+		}
+
+		// An orthographic camera over a screen of fixed size: orthographicSize is half the screen's height in world
+		// units, about the camera's position; a screen point's z is its distance in front of the camera.
+		const float ScreenWidth = 1280f, ScreenHeight = 720f;
+
+		public Vector3 ScreenToWorldPoint(Vector3 p)
+		{
+			float unit = 2f * orthographicSize / ScreenHeight;
+			return transform.TransformPoint(new Vector3((p.x - ScreenWidth / 2f) * unit, (p.y - ScreenHeight / 2f) * unit, p.z));
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 local = transform.InverseTransformPoint(p);
+			float unit = 2f * orthographicSize / ScreenHeight;
+			return new Vector3(local.x / unit + ScreenWidth / 2f, local.y / unit + ScreenHeight / 2f, local.z);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): the host's part. What the Unity player does around the scripts: it
-// clears the world, registers scenes and prefabs, runs frames and hands on input. Used by the example and the tests.
+// clears the world, registers scenes and prefabs, runs frames and hands on input (keys, and the pointer's messages
+// to the object pressed). Used by the example and the tests.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -9,6 +10,8 @@ namespace UnityEngine
 	public static class Host
 	{
 		internal static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
+		static GameObject pressed;
+		static bool pressing, releasing;
 
 		// Clears the world: objects, coroutines, saved preferences, time, scenes, prefabs and input.
 		public static void Reset()
@@ -20,6 +23,7 @@ namespace UnityEngine
 			Resources.assets.Clear();
 			PlayerPrefs.DeleteAll();
 			Input.Reset();
+			pressed = null;
 			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
 			Time.timeScale = 1f;
 			Time.frameCount = 0;
@@ -54,7 +58,34 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode key) { Input.PressKey(key); }
 
-		// One frame of the given length: pending Starts, FixedUpdate, Update, coroutines, LateUpdate, end of frame.
+		// The pointer goes down on the object, at its point on screen, at the next frame, which sends it OnMouseDown;
+		// each frame after that sends OnMouseDrag, until the frame after Release sends OnMouseUp, as Unity does.
+		public static void Press(GameObject go)
+		{
+			pressed = go;
+			pressing = true;
+			releasing = false;
+			Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
+		}
+
+		public static void MovePointer(float dx, float dy) { Input.mousePosition += new Vector3(dx, dy, 0f); }
+
+		public static void Release() { releasing = true; }
+
+		static void SendPointer()
+		{
+			GameObject go = pressed;
+			if (!go) return;
+			if (pressing) go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+			else if (!releasing) go.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
+			pressing = false;
+			if (!releasing) return;
+			pressed = null;
+			go.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+		}
+
+		// One frame of the given length: pending Starts, FixedUpdate, the pointer's messages, Update, coroutines,
+		// LateUpdate, end of frame.
 		public static void Frame(float seconds)
 		{
 			Time.frameCount++;
@@ -69,8 +100,9 @@ namespace UnityEngine
 					foreach (Component c in go.components.ToArray()) if (c is Behaviour) behaviours.Add((Behaviour)c);
 			foreach (Behaviour b in behaviours)
 				if (b.live && !b.started) { b.started = true; b.CallMagic("Start"); }
-			foreach (string step in new[] { "FixedUpdate", "Update" })
-				foreach (Behaviour b in behaviours) if (b.live && b.started) b.CallMagic(step);
+			foreach (Behaviour b in behaviours) if (b.live && b.started) b.CallMagic("FixedUpdate");
+			SendPointer();
+			foreach (Behaviour b in behaviours) if (b.live && b.started) b.CallMagic("Update");
 			Coroutine.Resume(false);
 			foreach (Behaviour b in behaviours) if (b.live && b.started) b.CallMagic("LateUpdate");
 			Coroutine.Resume(true);

@@ -39,6 +39,9 @@ namespace UnityEngine
 		/// <summary>True during the frame after the host pressed the key.</summary>
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 
+		/// <summary>The pointer's position in screen pixels, set by the host.</summary>
+		public static Vector3 mousePosition { get; internal set; }
+
 		// ---- host's part ----
 
 		/// <summary>Host's part: the key goes down at the start of the next frame.</summary>
@@ -52,11 +55,12 @@ namespace UnityEngine
 			queued.Clear();
 		}
 
-		/// <summary>Host's part: forgets pressed and queued keys.</summary>
+		/// <summary>Host's part: forgets pressed and queued keys and the pointer.</summary>
 		internal static void Reset()
 		{
 			down.Clear();
 			queued.Clear();
+			mousePosition = Vector3.zero;
 		}
 	}
 
