@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): animation, audio, particles, renderers, materials, shaders, textures
-// and cameras (orthographic, over a screen of fixed size). Plain: it draws nothing, plays no sound and animates nothing; it keeps the state the scripts set
-// (current clip, playing flags, colours, textures, line points, zoom) so that it can be read back.
+// and cameras (orthographic, over a screen of fixed size). Plain: it draws nothing, plays no sound and animates
+// nothing; it keeps the state the scripts set (current clip, playing flags, colours, textures, line points, zoom) so
+// that it can be read back.
 using System;
 using System.Collections.Generic;
 
