@@ -18,13 +18,19 @@ public static class Scenes
 		"SetWarningPanel", "SetExtraPanel" };
 
 	// A fresh world: the game scene (0), the menu (1, no scripts of this project), the level scenes and the prefabs.
+	// Each level scene's next level is the next row of the zone table, "finish" after the last.
 	public static void Setup()
 	{
 		Host.Reset();
 		Host.RegisterScene(0, () => BuildGame());
 		Host.RegisterScene(1, () => { });
-		foreach (Level.Levels zone in ZoneTable())
-			foreach (Level.contents row in zone.level) Host.RegisterScene(row.sceneNum, () => BuildLevel());
+		int[] levels = ZoneTable().SelectMany(zone => zone.level).Select(row => row.sceneNum).ToArray();
+		for (int i = 0; i < levels.Length; i++)
+		{
+			int scene = levels[i];
+			string next = i + 1 < levels.Length ? levels[i + 1].ToString() : "finish";
+			Host.RegisterScene(scene, () => BuildLevel(scene, next));
+		}
 		Host.RegisterPrefab("Stikeez/Series1/" + PlayerPrefab, BuildPlayerPrefab());
 		Host.RegisterPrefab("Stikeez/Series2/" + PlayerPrefab, BuildPlayerPrefab());
 		GameObject font = new GameObject("English");
@@ -201,8 +207,9 @@ public static class Scenes
 		return go;
 	}
 
-	// A level scene: camera, hud with its widgets and buttons, start and scan points, and a few level objects.
-	public static hud BuildLevel()
+	// A level scene: camera, hud with its widgets and buttons, start and scan points, and a few level objects. Its
+	// RestartGame button carries its scene number and NextLevel the next level's, as the scene's inspector holds them.
+	public static hud BuildLevel(int scene, string next)
 	{
 		GameObject camera = Make("Main Camera", null, typeof(Camera), typeof(SmoothFollow2D), typeof(CameraController));
 		camera.tag = "MainCamera";
@@ -259,6 +266,8 @@ public static class Scenes
 			button.functionName = handler;
 			if (handler == "BuyPowerupNow") h.confirmButtonEvent = button;
 			if (handler == "SetWarningPanel" || handler == "SetExtraPanel") button.param = "none";
+			if (handler == "RestartGame") button.param = scene.ToString();
+			if (handler == "NextLevel") button.param = next;
 		}
 		h.oxygenPanel.transform.localPosition = new Vector3(0f, -100f, 0f);
 		foreach (GameObject panel in h.pausePanel.Concat(h.gameoverPanel).Concat(new[] { h.tutorialPanel, h.PanelBG, h.loadingPanel }))

@@ -1253,7 +1253,8 @@ public class playerController : MonoBehaviour
 	}
 	
 	// Unity sends these while the pointer presses the player: pulling back aims the launch the other way, as a
-	// slingshot. Only a ready, living player in play can be dragged.
+	// slingshot. The pull is how far the pointer has moved on screen since the press, so a moving camera doesn't
+	// aim it. Only a ready, living player in play can be dragged.
 	void OnMouseDown(){
 		if(!isReady || isDead) return;
 		if(!isTest && (Game.Manager.PauseGame || Game.Manager.isGameOver || hud.Manager.isTutorial || hud.Manager.isScanning || Game.Manager.isSeen)) return;
@@ -1262,16 +1263,16 @@ public class playerController : MonoBehaviour
 		isHold = true;
 		if(!isTest) Game.Manager.isHold = true;
 		dir = Vector3.zero;
-		startPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		startPoint.z = 0f;
+		startPoint = Input.mousePosition;
 	}
 	
 	void OnMouseDrag(){
 		if(!isDragged) return;
 		
 		pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		pos.z = 0f;
-		dir = Vector3.ClampMagnitude(startPoint - pos, 5.5f);
+		dir = Camera.main.ScreenToWorldPoint(startPoint) - pos;
+		dir.z = 0f;
+		dir = Vector3.ClampMagnitude(dir, 5.5f);
 		// Below 90 degrees from the surface normal the launch leaves the surface; at 90 or more it goes along or
 		// into it.
 		startAngle = Vector3.Angle(transform.up, dir);

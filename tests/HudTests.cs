@@ -141,7 +141,7 @@ public class HudTests
 		h.PlayTutorial("hitme", 4, 3);
 		Scenes.Touch("Goo");
 		Assert.Equal(1, Level.Manager.Player.goos);
-		Scenes.Tap("RestartGame", "2");
+		Scenes.Tap("RestartGame");
 		Assert.Equal(0, Level.Manager.Player.goos);
 		Assert.Equal(0, Level.Manager.Player.earnpoints);
 		Assert.Equal(1, Level.Manager.Player.chapter);

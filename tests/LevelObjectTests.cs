@@ -260,7 +260,7 @@ public class LevelObjectTests
 	{
 		Level(() =>
 		{
-			Scenes.BuildLevel();
+			Scenes.BuildLevel(2, "3");
 			Scenes.Make("Goo", GameObject.Find("GooGroup"));
 		});
 		Assert.Equal(4, hud.Manager.numberofgoo);

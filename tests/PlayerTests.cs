@@ -127,15 +127,12 @@ public class PlayerTests
 		Scenes.Drag(0f, -100f);
 		Assert.False(p.isHold);
 		Scenes.Land("Cube");
-		Host.Run(0.3f);
 		Scenes.Tap("SetPause");
 		Scenes.Drag(0f, -100f);
 		Assert.False(p.isHold);
 		Scenes.Tap("SetPause");
-		Host.Press(p.gameObject);
-		Host.Frame(1f / 60f);
-		Host.Release();
-		Host.Frame(1f / 60f);
+		// Held still while the camera still comes to the player.
+		Scenes.Drag(0f, 0f);
 		Assert.True(p.isReady && !p.isHold && !Game.Manager.isHold);
 		Assert.Equal(Vector3.zero, p.rigidbody.velocity);
 		Assert.Equal("0/5", hud.Manager.movelabel.text);
