@@ -87,7 +87,7 @@ public class CatWalk : MonoBehaviour {
 					}
 				}
 			}
-			else
+			else if(isjumping)
 			{
 				this.transform.Translate(Vector3.up*(Time.deltaTime*3.5f));
 		}

@@ -88,10 +88,10 @@ public class Collapsing3d : MonoBehaviour {
 		if(cnt >= 4)
 		{
 						
+			SetAnimation(cnt);
+			
 			cnt=0;
 			isGone = true;	
-			
-			SetAnimation(cnt);
 			
 			StartCoroutine(DestroyMe());
 		}

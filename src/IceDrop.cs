@@ -35,7 +35,7 @@ public class IceDrop : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		if(Game.Manager.isGameOver && Game.Manager.PauseGame)
+		if(Game.Manager.isGameOver || Game.Manager.PauseGame)
 		{
 			return;
 		}

@@ -21,7 +21,7 @@ public class YettiAttack : MonoBehaviour {
 		
 		if(!isTest)
 		{
-			if(Game.Manager.PauseGame && Game.Manager.isGameOver)
+			if(Game.Manager.PauseGame || Game.Manager.isGameOver)
 			{
 				return;
 			}

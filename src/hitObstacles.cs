@@ -331,10 +331,12 @@ public class hitObstacles : MonoBehaviour
 
 	/// <summary>
 	/// The player's parent is snapped to the whirlpool's centre, and any position tween on the
-	/// whirlpool is stopped so it stays put while the player is held there.
+	/// whirlpool is stopped so it stays put while the player is held there. Only the first catch
+	/// starts the delayed kill; later frames just hold the player.
 	/// </summary>
 	private void WhirlpoolAttack(Collider colliders)
 	{
+		bool isCaught = hud.Manager.playerscript.isWhirlpool;
 		colliders.SendMessage("WhirlpoolEffect");
 		colliders.gameObject.transform.parent.gameObject.transform.position = base.gameObject.transform.position;
 		if (type == TypeList.whirlpool)
@@ -345,7 +347,10 @@ public class hitObstacles : MonoBehaviour
 		{
 			tweenposition.enabled = false;
 		}
-		StartCoroutine(delayDeath(colliders));
+		if (!isCaught)
+		{
+			StartCoroutine(delayDeath(colliders));
+		}
 	}
 
 	/// <summary>

@@ -583,18 +583,17 @@ public class hud : MonoBehaviour
 	}
 	void ContinueGame ()
 	{
-		// Coins are taken before the isTransitioning check, so a second tap during a transition
-		// still charges.
+		// Coins are taken only when no transition is running, so a second tap during one does
+		// not charge.
 		if (!Game.Manager.CanBuy(Game.Manager.amountcontinue))
 		{
 			SetWarningPanel(Language.Manager.Localize("Sorry, you don't have enough Koinz"));
 			return;
 		}
 		
-		Game.Manager.MyKoinz(Game.Manager.amountcontinue);
-		
 		if (!isTransitioning)
 		{
+			Game.Manager.MyKoinz(Game.Manager.amountcontinue);
 			isTransitioning = true;
 			FlurryList.TimesRespawnedInLevel(Level.Manager.Player.Zone,Level.Manager.Player.levelName);
 			RestartAll();

@@ -460,9 +460,8 @@ public class playerController : MonoBehaviour
 
 	void Update () 
 	{	
-		// With || this holds unless the game is both over and paused, so it runs during game over
-		// alone or pause alone.
-		if((!isGameOver("GameOver") || !isGameOver("Pause"))){
+		// This runs only while the game is neither over nor paused.
+		if((!isGameOver("GameOver") && !isGameOver("Pause"))){
 			RaycastHit hit;
 	    	// The last ray that was cast fills hit; a hit to the left is checked by name, and
 	    	// misses on later rays are not reached because || short-circuits.
@@ -501,7 +500,7 @@ public class playerController : MonoBehaviour
 				
 			}else{
 				
-				if(!isTest){
+				if(!isTest && !stretchsound.isPlaying){
 					stretchsound.Play();
 				}
 				if(animScript.enabled) animScript.CrossFade("steady", 0.01f);
@@ -577,11 +576,9 @@ public class playerController : MonoBehaviour
 		}
 		
 		if(!isDragged && !isGrounded && !isDead){
-			// Near-horizontal launches (within 2 degrees of 0 or 180) return here and skip the
-			// airborne spin and every later block this frame, including power-up timers.
-			if((startAngle >= 0f && startAngle <= 2f) || (startAngle >= 178f && startAngle <= 180f)){
-				return;
-			}else{
+			// Near-horizontal launches (within 2 degrees of 0 or 180) skip the airborne spin; the
+			// later blocks, including power-up timers, still run this frame.
+			if(!((startAngle >= 0f && startAngle <= 2f) || (startAngle >= 178f && startAngle <= 180f))){
 			    // ReturnisTest only returns from itself; it does not stop the caller, so the
 			    // checks there gate nothing.
 			    ReturnisTest();
@@ -598,7 +595,7 @@ public class playerController : MonoBehaviour
 			transform.Rotate(Vector3.forward * 20f);
 		}
 
-		if((!isGameOver("GameOver") || !isGameOver("Pause"))){
+		if((!isGameOver("GameOver") && !isGameOver("Pause"))){
 			if(!isDragged && isGrounded && !isSleeping && !isDead){
 				// The sleep timer grows at a tenth of real time, so reaching 2 takes about 20 idle
 				// seconds on the ground.
@@ -612,7 +609,7 @@ public class playerController : MonoBehaviour
 		
 		
 		
-		if((!isGameOver("GameOver") || !isGameOver("Pause"))){
+		if((!isGameOver("GameOver") && !isGameOver("Pause"))){
 			if(isGrounded && !isDead){
 			    // Spider web count counts down only while grounded; it is set to 2 on landing on a
 			    // SpiderBlock unless immune.
@@ -626,11 +623,11 @@ public class playerController : MonoBehaviour
 		}
 		
 		if(!isTest){
-			// Checking !isDead before setting it makes oxygen loss trigger PlayerDead once;
-			// PlayerDead itself then skips the death sound because isDead is already true.
+			// Checking !isDead makes oxygen loss trigger PlayerDead once; PlayerDead runs before
+			// isDead is set, so it plays the death sound.
 			if(hud.Manager.NoOxygen == true && !isDead){
-				isDead = true;
 				PlayerDead();
+				isDead = true;
 			}
 		}
 		
@@ -1140,29 +1137,21 @@ public class playerController : MonoBehaviour
 	
 	void OnCollisionExit(Collision collisionInfo){
 		// Leaving ice only restores free fall when not slide-immune; immune players landed on it
-		// as ground instead.
+		// as ground instead. An exit may carry no contact points, so none are read here.
 		if(collisionInfo.gameObject.name == "Ice" && !isImmuneSlide && isSliding && !isDead){
-			foreach(ContactPoint contact in collisionInfo.contacts) {
-				gameObject.rigidbody.drag = 0f;
-				gameObject.rigidbody.useGravity = true;
-				isSliding = false;
-			}
+			gameObject.rigidbody.drag = 0f;
+			gameObject.rigidbody.useGravity = true;
+			isSliding = false;
 		}else if(collisionInfo.gameObject.name == "Moving" && isMoving && !isDead){
-			foreach(ContactPoint contact in collisionInfo.contacts) {
-				gameObject.rigidbody.useGravity = true;
-				transform.parent = null;
-				isMoving = false;
-			}
+			gameObject.rigidbody.useGravity = true;
+			transform.parent = null;
+			isMoving = false;
 		}else if(collisionInfo.gameObject.name == "Bouncing" && isBouncing && !isDead){
-			foreach(ContactPoint contact in collisionInfo.contacts) {
-				transform.parent = null;
-				isBouncing = false;
-			}
+			transform.parent = null;
+			isBouncing = false;
 		}else if(collisionInfo.gameObject.name == "Rotating" && (onRotating == true) && !isDead){
-			foreach(ContactPoint contact in collisionInfo.contacts) {
-				transform.parent = null;
-				onRotating = false;
-			}
+			transform.parent = null;
+			onRotating = false;
 		}
 	}
 	
@@ -1358,8 +1347,7 @@ public class playerController : MonoBehaviour
 		
 		if (Vector3.Magnitude(dir) > 2.5f) {
 			mydir = 2.5f;
-		    // This line runs without the ScootchObj null check the rest of the method uses.
-		    stretchScript.amount = -2.5f;
+		    if(ScootchObj != null) stretchScript.amount = -2.5f;
 					
 		} else {
 			
@@ -1472,8 +1460,7 @@ public class playerController : MonoBehaviour
 		follow2D.enabled = false;
 		gameObject.transform.parent = null;
 		
-		// The sound plays only when not already marked dead, so oxygen death, which sets isDead
-		// first, is silent here.
+		// The sound plays only when not already marked dead, so a second PlayerDead is silent here.
 		if(!isDead){
 		   SetDeathSound();
 		}

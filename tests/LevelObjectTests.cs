@@ -171,6 +171,12 @@ public class LevelObjectTests
 		Host.Frame(1f / 60f);
 		Assert.Equal("idle", yeti.animation.playing);
 		Assert.False(hud.Manager.isIceDrop);
+		// Paused, though not over: the yeti stays still.
+		Game.Manager.PauseGame = true;
+		yeti.transform.position = player.transform.position + new Vector3(0f, -12f, 0f);
+		Host.Frame(1f / 60f);
+		Assert.Equal("idle", yeti.animation.playing);
+		Assert.False(hud.Manager.isIceDrop);
 	}
 
 	[Fact]

@@ -114,6 +114,7 @@ public class ObjectTests
 		Host.Run(0.3f);
 		Assert.Equal("second", a.playing);
 		Host.Run(0.6f);
+		Assert.Equal("third", a.playing);
 		Assert.Same(g.transform, p.transform.parent);
 		Host.Run(0.2f);
 		Assert.Null(p.transform.parent);

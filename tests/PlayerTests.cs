@@ -44,8 +44,10 @@ public class PlayerTests
 		playerController p = Play();
 		GameObject moving = Land(p, "Moving", Vector3.up);
 		Assert.Same(moving.transform, p.transform.parent);
-		Land(p, "Moving", Vector3.up, "OnCollisionExit");
+		// Leaving carries no contact points.
+		p.SendMessage("OnCollisionExit", new Collision(moving.GetComponent<Collider>()));
 		Assert.Null(p.transform.parent);
+		Assert.False(p.isMoving);
 		p.isGrounded = false; // airborne again, as after a launch
 		Land(p, "Ice", Vector3.up);
 		Assert.True(p.isSliding && !p.isGrounded);
@@ -136,6 +138,27 @@ public class PlayerTests
 		Assert.True(p.isReady && !p.isHold && !Game.Manager.isHold);
 		Assert.Equal(Vector3.zero, p.rigidbody.velocity);
 		Assert.Equal("0/5", hud.Manager.movelabel.text);
+	}
+
+	[Fact]
+	public void J29_Launch_CompressesAStickeeWithoutAStretchMesh()
+	{
+		Scenes.StartGame();
+		foreach (string series in new[] { "Series1", "Series2" })
+		{
+			playerController prefab = ((GameObject)Resources.Load("Stikeez/" + series + "/" + Scenes.PlayerPrefab)).GetComponent<playerController>();
+			prefab.ScootchObj = null;
+			prefab.meshAnim = new GameObject[0];
+		}
+		Scenes.OpenLevel("Beach", "1");
+		Host.Run(8f);
+		Scenes.Tap("SetSkipPanel");
+		Scenes.Tap("CloseTutorial", "close");
+		Scenes.Land("Cube");
+		Host.Run(0.3f);
+		// Pushed into the ground, past the full squeeze.
+		Scenes.Drag(0f, 300f);
+		Assert.Equal("1/5", hud.Manager.movelabel.text);
 	}
 
 	[Fact]
@@ -356,6 +379,7 @@ public class PlayerTests
 		s.gameObject.SetActive(false);
 		Assert.False(p.isDead);
 		p.isForcefield = true;
+		Deaths deaths = p.ScootchAnim.AddComponent<Deaths>();
 		hitObstacles w = H(hitObstacles.TypeList.whirlpool);
 		w.gameObject.SetActive(true);
 		Assert.True(p.isWhirlpool);
@@ -367,6 +391,15 @@ public class PlayerTests
 		Host.Run(0.2f);
 		Assert.True(p.isDead);
 		Assert.Equal(100f, p.transform.position.z);
+		Host.Run(1f);
+		Assert.Equal(1, deaths.count);
+	}
+
+	// Counts the kill messages that reach the player's Hit.
+	class Deaths : MonoBehaviour
+	{
+		public int count;
+		void PlayerDead() { count++; }
 	}
 
 	[Fact]
