@@ -3,9 +3,10 @@ using Xunit;
 
 public class PlayerTests
 {
-	static playerController Play()
+	static playerController Play(System.Action beforeLevel = null)
 	{
 		Scenes.StartGame();
+		if (beforeLevel != null) beforeLevel();
 		Scenes.OpenLevel("Beach", "1");
 		Host.Run(8f);
 		Scenes.Tap("SetSkipPanel");
@@ -143,17 +144,15 @@ public class PlayerTests
 	[Fact]
 	public void J29_Launch_CompressesAStickeeWithoutAStretchMesh()
 	{
-		Scenes.StartGame();
-		foreach (string series in new[] { "Series1", "Series2" })
+		Play(() =>
 		{
-			playerController prefab = ((GameObject)Resources.Load("Stikeez/" + series + "/" + Scenes.PlayerPrefab)).GetComponent<playerController>();
-			prefab.ScootchObj = null;
-			prefab.meshAnim = new GameObject[0];
-		}
-		Scenes.OpenLevel("Beach", "1");
-		Host.Run(8f);
-		Scenes.Tap("SetSkipPanel");
-		Scenes.Tap("CloseTutorial", "close");
+			foreach (string series in new[] { "Series1", "Series2" })
+			{
+				playerController prefab = ((GameObject)Resources.Load("Stikeez/" + series + "/" + Scenes.PlayerPrefab)).GetComponent<playerController>();
+				prefab.ScootchObj = null;
+				prefab.meshAnim = new GameObject[0];
+			}
+		});
 		Scenes.Land("Cube");
 		Host.Run(0.3f);
 		// Pushed into the ground, past the full squeeze.
