@@ -108,9 +108,9 @@ public class hitObstacles : MonoBehaviour
 		}
 		// The effect is spawned once, at the object's start position with z = -2, and played on
 		// contact. It does not follow the object if the object moves.
-		if ((bool)EffectObj)
+		if (EffectObj)
 		{
-			Vector3 position = base.gameObject.transform.position;
+			Vector3 position = gameObject.transform.position;
 			position.z = -2f;
 			ParticleObj = Object.Instantiate(EffectObj, position, Quaternion.identity) as GameObject;
 			particlesystem = ParticleObj.GetComponent<ParticleSystem>();
@@ -131,7 +131,7 @@ public class hitObstacles : MonoBehaviour
 		if (isgoomagent)
 		{
 			Vector3 currentVelocity = Vector3.zero;
-			base.transform.position = Vector3.SmoothDamp(base.transform.position, hitobj.transform.position, ref currentVelocity, 0.09f);
+			transform.position = Vector3.SmoothDamp(transform.position, hitobj.transform.position, ref currentVelocity, 0.09f);
 		}
 	}
 
@@ -163,10 +163,10 @@ public class hitObstacles : MonoBehaviour
 				}
 			}
 			// Every collider in the sphere is checked. Only the one named "Hit" triggers anything.
-			Collider[] array = Physics.OverlapSphere(base.transform.position, sphersize);
-			for (int i = 0; i < array.Length; i++)
+			Collider[] hitColliders = Physics.OverlapSphere(transform.position, sphersize);
+			for (int i = 0; i < hitColliders.Length; i++)
 			{
-				if (array[i].transform.name == "Hit")
+				if (hitColliders[i].transform.name == "Hit")
 				{
 					// Each early return below leaves the whole method. It skips the remaining
 					// colliders, the particle effect and the isDead reset at the end.
@@ -180,7 +180,7 @@ public class hitObstacles : MonoBehaviour
 						// LateUpdate then pulls it along.
 						if (!hud.Manager.isScanning && (hud.Manager.playerscript.isMagnet || hud.Manager.playerscript.isSpecialMagnet))
 						{
-							hitobj = array[i].gameObject;
+							hitobj = hitColliders[i].gameObject;
 							isgoomagent = true;
 						}
 						return;
@@ -203,7 +203,7 @@ public class hitObstacles : MonoBehaviour
 						{
 							return;
 						}
-						array[i].SendMessage("PlayerDead");
+						hitColliders[i].SendMessage("PlayerDead");
 						isDead = true;
 					}
 					if (type == TypeList.enemy || type == TypeList.golem)
@@ -212,14 +212,14 @@ public class hitObstacles : MonoBehaviour
 						{
 							return;
 						}
-						array[i].SendMessage("PlayerDead");
+						hitColliders[i].SendMessage("PlayerDead");
 						isDead = true;
 					}
 					// The whirlpool always catches the player. No power-up is checked before
 					// WhirlpoolAttack.
 					if (type == TypeList.whirlpool)
 					{
-						WhirlpoolAttack(array[i]);
+						WhirlpoolAttack(hitColliders[i]);
 						isDead = true;
 					}
 					if (type == TypeList.shark || type == TypeList.venus || type == TypeList.snake || type == TypeList.cat)
@@ -237,7 +237,7 @@ public class hitObstacles : MonoBehaviour
 						{
 							return;
 						}
-						AnimationAttack(array[i].gameObject);
+						AnimationAttack(hitColliders[i].gameObject);
 						isDead = true;
 					}
 					// Crates and koinz act only on the first contact, because isDead is never
@@ -256,10 +256,10 @@ public class hitObstacles : MonoBehaviour
 						isDead = true;
 						// The coin is hidden at once. CheckDialogueTrigger still runs, since this
 						// script keeps executing on an inactive object until the method returns.
-						base.gameObject.SetActive(false);
+						gameObject.SetActive(false);
 						CheckDialogueTrigger("koinz");
 					}
-					if ((bool)EffectObj)
+					if (EffectObj)
 					{
 						particlesystem.Play();
 					}
@@ -311,7 +311,7 @@ public class hitObstacles : MonoBehaviour
 	/// </summary>
 	private void AnimationAttack(GameObject go)
 	{
-		if ((bool)animation)
+		if (animation)
 		{
 			animation.CrossFade(animationname, 0.2f);
 		}
@@ -334,11 +334,11 @@ public class hitObstacles : MonoBehaviour
 	/// whirlpool is stopped so it stays put while the player is held there. Only the first catch
 	/// starts the delayed kill; later frames just hold the player.
 	/// </summary>
-	private void WhirlpoolAttack(Collider colliders)
+	private void WhirlpoolAttack(Collider hitCollider)
 	{
 		bool isCaught = hud.Manager.playerscript.isWhirlpool;
-		colliders.SendMessage("WhirlpoolEffect");
-		colliders.gameObject.transform.parent.gameObject.transform.position = base.gameObject.transform.position;
+		hitCollider.SendMessage("WhirlpoolEffect");
+		hitCollider.gameObject.transform.parent.gameObject.transform.position = gameObject.transform.position;
 		if (type == TypeList.whirlpool)
 		{
 			tweenposition = GetComponent<TweenPosition>();
@@ -349,7 +349,7 @@ public class hitObstacles : MonoBehaviour
 		}
 		if (!isCaught)
 		{
-			StartCoroutine(delayDeath(colliders));
+			StartCoroutine(delayDeath(hitCollider));
 		}
 	}
 
@@ -357,13 +357,13 @@ public class hitObstacles : MonoBehaviour
 	/// The player is held in the whirlpool for 1 second before the kill. Then the parent is pushed
 	/// to z = 100, out of the play area.
 	/// </summary>
-	private IEnumerator delayDeath(Collider colliders)
+	private IEnumerator delayDeath(Collider hitCollider)
 	{
 		yield return new WaitForSeconds(1f);
-		colliders.SendMessage("PlayerDead");
-		Vector3 newpos = colliders.gameObject.transform.parent.gameObject.transform.position;
+		hitCollider.SendMessage("PlayerDead");
+		Vector3 newpos = hitCollider.gameObject.transform.parent.gameObject.transform.position;
 		newpos.z = 100f;
-		colliders.gameObject.transform.parent.gameObject.transform.position = newpos;
+		hitCollider.gameObject.transform.parent.gameObject.transform.position = newpos;
 	}
 
 	/// <summary>
@@ -437,14 +437,14 @@ public class hitObstacles : MonoBehaviour
 	}
 
 	/// <summary>
-	/// flag stays true when nothing new is unlocked. That happens if the Stickee is already
+	/// isNothingUnlocked stays true when nothing new is unlocked. That happens if the Stickee is already
 	/// unlocked or the name is unknown, and then a random reward is given instead. The slot index
 	/// is fixed per name and used the same way in both series.
 	/// </summary>
 	private void SetStikee(string stikeetype)
 	{
-		bool flag = true;
-		string text = string.Empty;
+		bool isNothingUnlocked = true;
+		string stickeeName = string.Empty;
 		switch (stikeetype)
 		{
 		case "waterlevel1":
@@ -453,21 +453,21 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[3].islock)
 				{
 					Stickeez.Manager.Series1[3].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					// The unlock is saved under the Stickee's name + "_islock" with value 1, so it
 					// lasts across sessions.
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[3].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[3].RealName;
+					stickeeName = Stickeez.Manager.Series1[3].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[3].islock)
 			{
 				Stickeez.Manager.Series2[3].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[3].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[3].RealName;
+				stickeeName = Stickeez.Manager.Series2[3].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				// levelPrefix selects the localized text shown in the unlock panel below.
 				hud.Manager.levelPrefix = "waterlevel1";
@@ -479,19 +479,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[4].islock)
 				{
 					Stickeez.Manager.Series1[4].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[4].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[4].RealName;
+					stickeeName = Stickeez.Manager.Series1[4].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[4].islock)
 			{
 				Stickeez.Manager.Series2[4].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[4].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[4].RealName;
+				stickeeName = Stickeez.Manager.Series2[4].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "waterlevel2";
 			}
@@ -502,19 +502,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[5].islock)
 				{
 					Stickeez.Manager.Series1[5].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[5].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[5].RealName;
+					stickeeName = Stickeez.Manager.Series1[5].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[5].islock)
 			{
 				Stickeez.Manager.Series2[5].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[5].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[5].RealName;
+				stickeeName = Stickeez.Manager.Series2[5].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "forestlevel1";
 			}
@@ -525,19 +525,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[6].islock)
 				{
 					Stickeez.Manager.Series1[6].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[6].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[6].RealName;
+					stickeeName = Stickeez.Manager.Series1[6].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[6].islock)
 			{
 				Stickeez.Manager.Series2[6].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[6].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[6].RealName;
+				stickeeName = Stickeez.Manager.Series2[6].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "forestlevel2";
 			}
@@ -548,19 +548,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[13].islock)
 				{
 					Stickeez.Manager.Series1[13].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[13].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[13].RealName;
+					stickeeName = Stickeez.Manager.Series1[13].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[13].islock)
 			{
 				Stickeez.Manager.Series2[13].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[13].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[13].RealName;
+				stickeeName = Stickeez.Manager.Series2[13].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "hardshell1";
 			}
@@ -571,19 +571,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[14].islock)
 				{
 					Stickeez.Manager.Series1[14].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[14].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[14].RealName;
+					stickeeName = Stickeez.Manager.Series1[14].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[14].islock)
 			{
 				Stickeez.Manager.Series2[14].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[14].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[14].RealName;
+				stickeeName = Stickeez.Manager.Series2[14].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "hardshell2";
 			}
@@ -594,19 +594,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[7].islock)
 				{
 					Stickeez.Manager.Series1[7].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[7].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[7].RealName;
+					stickeeName = Stickeez.Manager.Series1[7].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[7].islock)
 			{
 				Stickeez.Manager.Series2[7].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[7].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[7].RealName;
+				stickeeName = Stickeez.Manager.Series2[7].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "sandlevel1";
 			}
@@ -617,19 +617,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[8].islock)
 				{
 					Stickeez.Manager.Series1[8].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[8].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[8].RealName;
+					stickeeName = Stickeez.Manager.Series1[8].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[8].islock)
 			{
 				Stickeez.Manager.Series2[8].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[8].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[8].RealName;
+				stickeeName = Stickeez.Manager.Series2[8].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "sandlevel2";
 			}
@@ -640,19 +640,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[15].islock)
 				{
 					Stickeez.Manager.Series1[15].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[15].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[15].RealName;
+					stickeeName = Stickeez.Manager.Series1[15].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[15].islock)
 			{
 				Stickeez.Manager.Series2[15].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[15].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[15].RealName;
+				stickeeName = Stickeez.Manager.Series2[15].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "smashees1";
 			}
@@ -663,19 +663,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[16].islock)
 				{
 					Stickeez.Manager.Series1[16].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[16].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[16].RealName;
+					stickeeName = Stickeez.Manager.Series1[16].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[16].islock)
 			{
 				Stickeez.Manager.Series2[16].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[16].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[16].RealName;
+				stickeeName = Stickeez.Manager.Series2[16].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "smashees2";
 			}
@@ -686,19 +686,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[11].islock)
 				{
 					Stickeez.Manager.Series1[11].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[11].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[11].RealName;
+					stickeeName = Stickeez.Manager.Series1[11].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[11].islock)
 			{
 				Stickeez.Manager.Series2[11].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[11].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[11].RealName;
+				stickeeName = Stickeez.Manager.Series2[11].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "flameez1";
 			}
@@ -709,19 +709,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[12].islock)
 				{
 					Stickeez.Manager.Series1[12].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[12].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[12].RealName;
+					stickeeName = Stickeez.Manager.Series1[12].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[12].islock)
 			{
 				Stickeez.Manager.Series2[12].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[12].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[12].RealName;
+				stickeeName = Stickeez.Manager.Series2[12].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "flameez2";
 			}
@@ -732,19 +732,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[9].islock)
 				{
 					Stickeez.Manager.Series1[9].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[9].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[9].RealName;
+					stickeeName = Stickeez.Manager.Series1[9].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[9].islock)
 			{
 				Stickeez.Manager.Series2[9].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[9].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[9].RealName;
+				stickeeName = Stickeez.Manager.Series2[9].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "freezez1";
 			}
@@ -755,19 +755,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[10].islock)
 				{
 					Stickeez.Manager.Series1[10].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[10].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[10].RealName;
+					stickeeName = Stickeez.Manager.Series1[10].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[10].islock)
 			{
 				Stickeez.Manager.Series2[10].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[10].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[10].RealName;
+				stickeeName = Stickeez.Manager.Series2[10].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "freezez2";
 			}
@@ -778,19 +778,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[17].islock)
 				{
 					Stickeez.Manager.Series1[17].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[17].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[17].RealName;
+					stickeeName = Stickeez.Manager.Series1[17].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[17].islock)
 			{
 				Stickeez.Manager.Series2[17].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[17].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[17].RealName;
+				stickeeName = Stickeez.Manager.Series2[17].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "vector1";
 			}
@@ -801,19 +801,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[18].islock)
 				{
 					Stickeez.Manager.Series1[18].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[18].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[18].RealName;
+					stickeeName = Stickeez.Manager.Series1[18].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[18].islock)
 			{
 				Stickeez.Manager.Series2[18].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[18].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[18].RealName;
+				stickeeName = Stickeez.Manager.Series2[18].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "vector2";
 			}
@@ -826,19 +826,19 @@ public class hitObstacles : MonoBehaviour
 				if (Stickeez.Manager.Series1[2].islock)
 				{
 					Stickeez.Manager.Series1[2].islock = false;
-					flag = false;
+					isNothingUnlocked = false;
 					PlayerPrefs.SetInt(Stickeez.Manager.Series1[2].name + "_islock", 1);
-					text = string.Empty + Stickeez.Manager.Series1[2].RealName;
+					stickeeName = Stickeez.Manager.Series1[2].RealName;
 				}
 			}
 			else if (Stickeez.Manager.Series2[2].islock)
 			{
 				Stickeez.Manager.Series2[2].islock = false;
-				flag = false;
+				isNothingUnlocked = false;
 				PlayerPrefs.SetInt(Stickeez.Manager.Series2[2].name + "_islock", 1);
-				text = string.Empty + Stickeez.Manager.Series2[2].RealName;
+				stickeeName = Stickeez.Manager.Series2[2].RealName;
 			}
-			if (!flag)
+			if (!isNothingUnlocked)
 			{
 				hud.Manager.levelPrefix = "first_time_crate";
 				Game.Manager.firstCrate = 1;
@@ -846,45 +846,45 @@ public class hitObstacles : MonoBehaviour
 			}
 			break;
 		}
-		if (flag)
+		if (isNothingUnlocked)
 		{
 			CheckDialogueTrigger("crate");
 			// The consolation reward is a coin flip. On 1 the player gets koinz; on 0 a random
 			// power-up.
-			int num = Random.Range(0, 2);
-			if (num == 1)
+			int coinFlip = Random.Range(0, 2);
+			if (coinFlip == 1)
 			{
 				SetEarnKoinz();
 				hud.Manager.GetPowerUp("koins", "koinz");
 				return;
 			}
-			// Random.Range with int arguments excludes the upper bound, so num2 is 0 to 4.
+			// Random.Range with int arguments excludes the upper bound, so randomPwrup is 0 to 4.
 			// Forcefield is picked for both 0 and 2.
-			int num2 = Random.Range(0, 5);
-			string text2 = "airtank";
-			switch (num2)
+			int randomPwrup = Random.Range(0, 5);
+			string pwrupname = "airtank";
+			switch (randomPwrup)
 			{
 			case 0:
-				text2 = "forcefield";
+				pwrupname = "forcefield";
 				break;
 			case 1:
-				text2 = "antihazard";
+				pwrupname = "antihazard";
 				break;
 			case 2:
-				text2 = "forcefield";
+				pwrupname = "forcefield";
 				break;
 			case 3:
-				text2 = "supercharger";
+				pwrupname = "supercharger";
 				break;
 			case 4:
-				text2 = "magnet";
+				pwrupname = "magnet";
 				break;
 			case 5:
-				text2 = "supercharger";
+				pwrupname = "supercharger";
 				break;
 			}
-			SetPwrup(text2);
-			hud.Manager.GetPowerUp(text2, "pwrup");
+			SetPwrup(pwrupname);
+			hud.Manager.GetPowerUp(pwrupname, "pwrup");
 		}
 		else
 		{
@@ -892,7 +892,7 @@ public class hitObstacles : MonoBehaviour
 			// panel joins the localized chapter text, the NGUI colour-tagged notice and the
 			// Stickee's display name.
 			Level.Manager.Player.earnpoints += pointshiddenickee;
-			hud.Manager.SetExtraPanel(Language.Manager.Localize(hud.Manager.levelPrefix + "_chapter_1_page_1") + "\n[66ff00]" + Language.Manager.Localize("Stickee Unlocked.") + "\n[-][ff3300]" + text + "[-][66ff00] " + Language.Manager.Localize("is now usuable.") + "[-]");
+			hud.Manager.SetExtraPanel(Language.Manager.Localize(hud.Manager.levelPrefix + "_chapter_1_page_1") + "\n[66ff00]" + Language.Manager.Localize("Stickee Unlocked.") + "\n[-][ff3300]" + stickeeName + "[-][66ff00] " + Language.Manager.Localize("is now usuable.") + "[-]");
 		}
 	}
 
@@ -902,28 +902,28 @@ public class hitObstacles : MonoBehaviour
 	/// </summary>
 	private void SetEarnKoinz()
 	{
-		int num = 10;
+		int koinz = 10;
 		switch (Level.Manager.Player.Zone)
 		{
 		case "Beach":
-			num = 10;
+			koinz = 10;
 			break;
 		case "Sea":
-			num = 15;
+			koinz = 15;
 			break;
 		case "Forest":
-			num = 20;
+			koinz = 20;
 			break;
 		case "Desert":
-			num = 25;
+			koinz = 25;
 			break;
 		case "Snow":
-			num = 30;
+			koinz = 30;
 			break;
 		case "Volcano":
-			num = 40;
+			koinz = 40;
 			break;
 		}
-		Level.Manager.Player.earnkoinz += num;
+		Level.Manager.Player.earnkoinz += koinz;
 	}
 }
