@@ -234,7 +234,7 @@ public class playerController : MonoBehaviour
 			snowlandsound = Camera.main.gameObject.AddComponent("AudioSource") as AudioSource;
 			snowlandsound.clip = Game.Manager.snowlandingSound;
 			
-			soundsystem systemsound = Camera.main.gameObject.AddComponent("soundsystem") as soundsystem;
+			Camera.main.gameObject.AddComponent("soundsystem");
 		}else{
 			ChangedBaseTrail("Forest");
 		}
@@ -662,7 +662,7 @@ public class playerController : MonoBehaviour
 				if(!isTest) hud.Manager.RefreshIndicatorGrid("airtank", isAirTank);
 				if(!isTest) hud.Manager.SetBlinkingAirtank(false);
 				timeairtankholder = timeairtank;
-				if(fxairtank != false){
+				if(fxairtank){
 					fxairtank.SetActive(false);
 				}
 			}
@@ -679,7 +679,7 @@ public class playerController : MonoBehaviour
 				if(!isTest) hud.Manager.RefreshIndicatorGrid("magnet", isMagnet);
 				if(!isTest) hud.Manager.SetBlinkingMagnet(false);
 				timemagnetholder = timemagnet;
-				if(fxmagnet != false){
+				if(fxmagnet){
 					fxmagnet.SetActive(false);
 				}
 			}
