@@ -508,7 +508,7 @@ public class Game : MonoBehaviour
 			// Turns the fraction into a percent with two decimals: 0.4567 gives 45.67.
 			float loading = Mathf.Round(cntloading*100f*100f)/100f;
 			if(loading >= 100f ){ loading =100f;}
-			preloaderText.text = string.Empty+loading+ "%";
+			preloaderText.text = loading+ "%";
 		}
 		
 		// The Android back button exits the app from any scene.

@@ -124,7 +124,7 @@ public class Level : MonoBehaviour {
 				// Example: zone "Beach", level "3" gives the prefix "Beach3" and the keys
 				// "Beach3_highscore", "Beach3_isunlock" and so on. Names that join to the same
 				// string share the same keys.
-				string temp = string.Empty+properties.zones[i].zoneName+properties.zones[i].level[j].levelName;
+				string temp = properties.zones[i].zoneName+properties.zones[i].level[j].levelName;
 				if(PlayerPrefs.HasKey(temp+"_highscore"))
 				{
 					properties.zones[i].level[j].highscore = PlayerPrefs.GetInt(temp+"_highscore");
@@ -226,7 +226,7 @@ public class Level : MonoBehaviour {
 		{
 			for(int j = 0; j < properties.zones[i].level.Length; j++)
 			{
-				string temp = string.Empty+properties.zones[i].zoneName+properties.zones[i].level[j].levelName;
+				string temp = properties.zones[i].zoneName+properties.zones[i].level[j].levelName;
 				if(PlayerPrefs.HasKey(temp+"_highscore"))
 				{
 					PlayerPrefs.SetInt(temp+"_highscore", 0);
