@@ -151,13 +151,6 @@ public class hud : MonoBehaviour
 	public UISprite[] spritepremium;
 	
 	TweenPosition cameratween;
-	static Dictionary<string,int>da;
-	static Dictionary<string,int>db;
-	static Dictionary<string,int>dc;
-	static Dictionary<string,int>dd;
-	static Dictionary<string,int>de;
-	static Dictionary<string,int>df;
-	static Dictionary<string,int>dg;
 	
 	void Awake()
 	{
@@ -373,7 +366,7 @@ public class hud : MonoBehaviour
 			// TimeSpan.ToString() gives "hh:mm:ss", so dropping the first three characters leaves
 			// "mm:ss". For example, 75 seconds gives "00:01:15" and then "01:15".
 			string answer = t.ToString().Substring(3, t.ToString().Length - 3);
-			timerlabel.text = string.Empty+answer;
+			timerlabel.text = answer;
 		}
 		
 		// Oxygen Bar
@@ -1066,7 +1059,7 @@ public class hud : MonoBehaviour
 		
 		System.TimeSpan t = new System.TimeSpan(0,0,0,timernum);
 		string answer = t.ToString().Substring(3, t.ToString().Length - 3);
-		completetimerlabel.text = string.Empty+answer;
+		completetimerlabel.text = answer;
 		
 		bool isStarGoo=false, isStarTimer=false, isStarMoves=false;
 		int totalstars = 0;
@@ -1501,11 +1494,7 @@ public class hud : MonoBehaviour
 	
 	void StickeezFound ()
 	{
-		string str = Language.Manager.Localize("stickeez_found");
-		
-		
-		
-		FacebookSocial.Manager.StickeezFound(str);		
+		FacebookSocial.Manager.StickeezFound(Language.Manager.Localize("stickeez_found"));
 	}
 	
 	public void SetExtraPanel(string extracontent)
@@ -1746,7 +1735,7 @@ public class hud : MonoBehaviour
 			}
 			
 			PUSprite.spriteName = "PWR-"+pwrspritename;
-			nameofpowerup.text = string.Empty+Language.Manager.Localize(pwrnamestring);
+			nameofpowerup.text = Language.Manager.Localize(pwrnamestring);
 			powerupamountlabel.text = string.Empty+pwrupPrice;
 			// pwrnamestring is used here, not pwrupname, so the confirm step sends "magnet" rather
 			// than "goomagnet". That matches the case names in GetShopPwrup.
