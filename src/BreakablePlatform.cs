@@ -24,7 +24,7 @@ public class BreakablePlatform : MonoBehaviour {
 		breakablesound.clip = Game.Manager.BreakableSound;
 		breakablesound.minDistance = 7.0f;
 		
-		soundsystem func = gameObject.AddComponent("soundsystem") as soundsystem;
+		gameObject.AddComponent("soundsystem");
 	}
 	
 	void Update()

@@ -28,7 +28,7 @@ public class GolemSmash : MonoBehaviour {
 		golemsmashSound.clip = Game.Manager.GolemSmashSound;
 		golemsmashSound.minDistance = 7.0f;
 		
-		soundsystem func = gameObject.AddComponent("soundsystem") as soundsystem;
+		gameObject.AddComponent("soundsystem");
 	}
 	
 	// Update is called once per frame

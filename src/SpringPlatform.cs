@@ -21,7 +21,7 @@ public class SpringPlatform : MonoBehaviour {
 		yield return new WaitForSeconds(0.3f);
 		isReady = true;
 		if( target == null)
-			target = (GameObject)GameObject.FindWithTag("Player");
+			target = GameObject.FindWithTag("Player");
 		playerscript = target.GetComponent(typeof(playerController)) as playerController;	
 		
 		particleObj = Object.Instantiate(particleInstantiate, gameObject.transform.position, Quaternion.identity) as GameObject;

@@ -18,7 +18,7 @@ public class TeleporterSystem : MonoBehaviour {
 		yield return new WaitForSeconds(0.3f);
 		isReady = true;
 		if( target == null)
-			target = (GameObject)GameObject.FindWithTag("Player");
+			target = GameObject.FindWithTag("Player");
 		playerscript = target.GetComponent(typeof(playerController)) as playerController;	
 		
 	}

@@ -26,7 +26,7 @@ public class TrapDoor : MonoBehaviour {
 		isReady = true;
 		if(!isTest && target == null)
 		{
-			target = (GameObject)GameObject.FindWithTag("Player");
+			target = GameObject.FindWithTag("Player");
 			playerscript = target.GetComponent(typeof(playerController)) as playerController;	
 		}
 	}
