@@ -23,7 +23,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J1_StartUp_BrandsLoadsSavedTotalsShowsAHintAndFades()
+	public void StartUp_BrandsLoadsSavedTotalsShowsAHintAndFades()
 	{
 		Game g = Boot("en-US", ("totalkoinz", 250));
 		Assert.Equal("series1", g.SeriesType);
@@ -39,7 +39,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J1_RegionTable_PicksSeriesLoadingBrandingAndLanguage()
+	public void RegionTable_PicksSeriesLoadingBrandingAndLanguage()
 	{
 		foreach (var (culture, series, fx, language) in new[] {
 			("pl-PL", "series1", 0, "Polish"), ("de-DE", "series2", 1, "German"),
@@ -56,7 +56,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J2_SceneSwitching_FillsTheLoadingBarThenLoads()
+	public void SceneSwitching_FillsTheLoadingBarThenLoads()
 	{
 		Scenes.StartGame();
 		Host.RegisterScene(7, () => new GameObject("Scene7"));
@@ -75,7 +75,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J2_ReloadSceneLoadsTheCurrentSceneAgain_LoadSceneDoesNot()
+	public void ReloadSceneLoadsTheCurrentSceneAgain_LoadSceneDoesNot()
 	{
 		Scenes.StartGame();
 		Host.RegisterScene(1, () => new GameObject("Menu"));
@@ -91,7 +91,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J3_Pause_TogglesTimeScale_RemovePauseAlwaysResumes()
+	public void Pause_TogglesTimeScale_RemovePauseAlwaysResumes()
 	{
 		Scenes.StartGame();
 		Game g = Game.Manager;
@@ -111,7 +111,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J4_KoinzWallet_SpendsSavesAndLogs()
+	public void KoinzWallet_SpendsSavesAndLogs()
 	{
 		Scenes.StartGame();
 		Game g = Game.Manager;
@@ -132,7 +132,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J4_Wallet_NeverBelowZero()
+	public void Wallet_NeverBelowZero()
 	{
 		Scenes.StartGame();
 		Game g = Game.Manager;
@@ -145,7 +145,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J5_ResetAllProgress_ZeroesSavedValuesKeepsBeach1And2Unlocked()
+	public void ResetAllProgress_ZeroesSavedValuesKeepsBeach1And2Unlocked()
 	{
 		Game g = Boot("de-DE", ("totalkoinz", 900), ("Beach1_highscore", 500), ("Beach2_isunlock", 0), ("Beach3_isunlock", 1), ("Bongo_islock", 1));
 		PlayerPrefs.SetString("pwr1", "magnet");
@@ -166,7 +166,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J6_BackKey_QuitsTheApplication()
+	public void BackKey_QuitsTheApplication()
 	{
 		Scenes.StartGame();
 		Host.Frame(0.02f);
@@ -177,7 +177,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J7_LevelProgress_LoadsSavedKeysAndWritesMissingOnes()
+	public void LevelProgress_LoadsSavedKeysAndWritesMissingOnes()
 	{
 		Boot("en-US", ("Beach3_highscore", 1200), ("Sea1_isunlock", 1), ("Beach2_isunlock", 0), ("Beach1_isreadtutorials", 1));
 		Level.Levels[] z = Level.Manager.properties.zones;
@@ -192,7 +192,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J8_StickeeLocks_LoadFromIndex2_MissingOnesLocked()
+	public void StickeeLocks_LoadFromIndex2_MissingOnesLocked()
 	{
 		Boot("en-US", ("franky_islock", 1));
 		Stickeez.SeriesOneProperties[] s = Stickeez.Manager.Series1;
@@ -203,7 +203,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J9_Language_ManagerLocalizesLabelsAndSpritesAndRaisesUpdates()
+	public void Language_ManagerLocalizesLabelsAndSpritesAndRaisesUpdates()
 	{
 		Scenes.Setup();
 		Language lang = Language.Manager;

@@ -17,7 +17,7 @@ public class HudPlayTests
 	}
 
 	[Fact]
-	public void J20_LevelComplete_ShowsStarsPointsAndSavesProgress()
+	public void LevelComplete_ShowsStarsPointsAndSavesProgress()
 	{
 		Open();
 		Scenes.Tap("CloseTutorial", "close");
@@ -43,7 +43,7 @@ public class HudPlayTests
 	}
 
 	[Fact]
-	public void J20_StarsAndPoints_TimerStarHighScoreNextLevel()
+	public void StarsAndPoints_TimerStarHighScoreNextLevel()
 	{
 		void Menu(string level)
 		{
@@ -92,7 +92,7 @@ public class HudPlayTests
 	}
 
 	[Fact]
-	public void J21_LevelFailed_ContinuePanelAfterTwoSeconds()
+	public void LevelFailed_ContinuePanelAfterTwoSeconds()
 	{
 		Open();
 		Scenes.Tap("CloseTutorial", "close");
@@ -107,7 +107,7 @@ public class HudPlayTests
 	}
 
 	[Fact]
-	public void J22_TutorialDialogue_PagesCloseAndBuyTutorial()
+	public void TutorialDialogue_PagesCloseAndBuyTutorial()
 	{
 		Open();
 		Assert.True(H.tutorialPanel.activeSelf && H.isTutorial && Game.Manager.PauseGame);
@@ -130,7 +130,7 @@ public class HudPlayTests
 	}
 
 	[Fact]
-	public void J23_PowerupsInPlay_PanelPausesUsesStockOrOffersToBuy()
+	public void PowerupsInPlay_PanelPausesUsesStockOrOffersToBuy()
 	{
 		Open();
 		Scenes.Tap("CloseTutorial", "close");
@@ -165,7 +165,7 @@ public class HudPlayTests
 	}
 
 	[Fact]
-	public void J24_BuyPowerup_SpendsKoinzOrWarns()
+	public void BuyPowerup_SpendsKoinzOrWarns()
 	{
 		Open();
 		Scenes.Tap("BuyPowerupNow", "airtank-40");
@@ -186,7 +186,7 @@ public class HudPlayTests
 	}
 
 	[Fact]
-	public void J25_PremiumPurchase_FailsUnpaidAndAddsKoinzWhenPaid()
+	public void PremiumPurchase_FailsUnpaidAndAddsKoinzWhenPaid()
 	{
 		Open();
 		H.normalcolor = Color.white;
@@ -211,7 +211,7 @@ public class HudPlayTests
 	}
 
 	[Fact]
-	public void J26_FacebookShare_PostEndsWithoutSignIn()
+	public void FacebookShare_PostEndsWithoutSignIn()
 	{
 		Open();
 		Game.Manager.isFBlogin = true;
@@ -226,7 +226,7 @@ public class HudPlayTests
 	}
 
 	[Fact]
-	public void J27_CountersAndIndicators()
+	public void CountersAndIndicators()
 	{
 		Open();
 		Scenes.Tap("CloseTutorial", "close");

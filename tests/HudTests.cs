@@ -15,7 +15,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void J10_LevelStart_FillsHudSpawnsPlayerAndScans()
+	public void LevelStart_FillsHudSpawnsPlayerAndScans()
 	{
 		Scenes.StartGame();
 		Game.Manager.totalkoinz = 120;
@@ -44,7 +44,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void J11_ScanEnd_OpensFirstTutorialOnce()
+	public void ScanEnd_OpensFirstTutorialOnce()
 	{
 		hud h = Open("Beach", "1", false);
 		Host.Run(5.5f);
@@ -58,7 +58,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void J12_LevelTimer_RunsStopsOnPauseAndSlowsInSpecialTime()
+	public void LevelTimer_RunsStopsOnPauseAndSlowsInSpecialTime()
 	{
 		hud h = Open("Beach", "3");
 		Host.Run(75f, 0.25f);
@@ -74,7 +74,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void J13_Oxygen_DrainsBlinksKillsAndRefills()
+	public void Oxygen_DrainsBlinksKillsAndRefills()
 	{
 		hud h = Open("Beach", "3");
 		h.oxygenbarindicator.style = UITweener.Style.PingPong;
@@ -99,7 +99,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void J14_PauseMenu_TogglesPanelsButNotWithPowerupPanel()
+	public void PauseMenu_TogglesPanelsButNotWithPowerupPanel()
 	{
 		hud h = Open("Beach", "3");
 		Scenes.Tap("SetPause");
@@ -118,7 +118,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void J15_BackMenuAndShop_LoadMenuOnce()
+	public void BackMenuAndShop_LoadMenuOnce()
 	{
 		Open("Beach", "2");
 		Scenes.Tap("BackMenu", "x");
@@ -135,7 +135,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void J16_RestartAndGameOverPanels_ResetRunAndReload()
+	public void RestartAndGameOverPanels_ResetRunAndReload()
 	{
 		hud h = Open("Beach", "1");
 		h.PlayTutorial("hitme", 4, 3);
@@ -171,7 +171,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void J17_ContinueForKoinz_WarnsOrChargesAndRevives()
+	public void ContinueForKoinz_WarnsOrChargesAndRevives()
 	{
 		hud h = Open("Beach", "2");
 		Game.Manager.totalkoinz = 150;
@@ -194,7 +194,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void J18_NextLevel_CopiesRowUnlocksLoadsAndFinishToggles()
+	public void NextLevel_CopiesRowUnlocksLoadsAndFinishToggles()
 	{
 		hud h = Open("Beach", "1");
 		Scenes.Tap("NextLevel", "finish");
@@ -211,7 +211,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void J19_BuyLockables_ChargesSavesAndLoadsDesert()
+	public void BuyLockables_ChargesSavesAndLoadsDesert()
 	{
 		hud h = Open("Sea", "1");
 		Game.Manager.totalkoinz = 3500;

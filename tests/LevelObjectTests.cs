@@ -21,7 +21,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J48_CatWalk_WalksJumpsAndRisesToItsHeight()
+	public void CatWalk_WalksJumpsAndRisesToItsHeight()
 	{
 		Host.Reset();
 		GameObject cat = Scenes.Make("Cat", null, typeof(Rigidbody), typeof(Animation), typeof(CatWalk));
@@ -46,7 +46,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J50_ActivateMe_TweensOnceThePlayerComesNear()
+	public void ActivateMe_TweensOnceThePlayerComesNear()
 	{
 		Host.Reset();
 		GameObject door = Scenes.Make("Door", null, typeof(TweenPosition), typeof(ActivateMe));
@@ -64,7 +64,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J52_RespawnPoint_MovesStartHereOnThePlayersContact()
+	public void RespawnPoint_MovesStartHereOnThePlayersContact()
 	{
 		Host.Reset();
 		GameObject start = Scenes.Make("Start", null);
@@ -78,7 +78,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J53_DestroyObjectOnTrigger_DestroysWhateverEnters()
+	public void DestroyObjectOnTrigger_DestroysWhateverEnters()
 	{
 		Host.Reset();
 		GameObject killer = Scenes.Make("Killzone", null, typeof(BoxCollider), typeof(DestroyObjectOnTrigger));
@@ -91,7 +91,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J54_RenamePlatform_NamesItselfAfterItsKind()
+	public void RenamePlatform_NamesItselfAfterItsKind()
 	{
 		Host.Reset();
 		GameObject go = new GameObject("Platform");
@@ -105,7 +105,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J59_soundsystem_KeepsEverySourceAtTheSoundVolume()
+	public void soundsystem_KeepsEverySourceAtTheSoundVolume()
 	{
 		Host.Reset();
 		float volume = NGUITools.soundVolume;
@@ -123,7 +123,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J60_FloatingObject_DrawsItsAreaWhenSelected()
+	public void FloatingObject_DrawsItsAreaWhenSelected()
 	{
 		Host.Reset();
 		GameObject go = Scenes.Make("Float", null, typeof(FloatingObject));
@@ -135,7 +135,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J61_SmoothFollow2D_CameraFollowsThePlayerWhileEnabled()
+	public void SmoothFollow2D_CameraFollowsThePlayerWhileEnabled()
 	{
 		Host.Reset();
 		GameObject cam = Scenes.Make("Main Camera", null, typeof(Camera), typeof(SmoothFollow2D));
@@ -154,7 +154,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J49_YettiAttack_AttacksWhileThePlayerIsInReach()
+	public void YettiAttack_AttacksWhileThePlayerIsInReach()
 	{
 		GameObject player = Level();
 		GameObject yeti = Scenes.Make("Yetti", null, typeof(Animation), typeof(YettiAttack));
@@ -180,7 +180,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J49_YettiAttack_SwingsSidewaysOnlyWithinTheBandAndFacing()
+	public void YettiAttack_SwingsSidewaysOnlyWithinTheBandAndFacing()
 	{
 		Host.Reset();
 		GameObject yeti = Scenes.Make("Yetti", null, typeof(Animation), typeof(YettiAttack));
@@ -204,7 +204,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J51_Hitter_KillsThePlayerUnlessTrapProof()
+	public void Hitter_KillsThePlayerUnlessTrapProof()
 	{
 		GameObject player = Level();
 		Collider hit = player.transform.FindChild("Hit").collider;
@@ -223,7 +223,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J55_CrateController_BrokenCratePlaysDestroyThenHides()
+	public void CrateController_BrokenCratePlaysDestroyThenHides()
 	{
 		Level();
 		GameObject crate = GameObject.Find("Crate");
@@ -236,7 +236,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J56_gooorientation_CollectedGooBurstsThenHides()
+	public void gooorientation_CollectedGooBurstsThenHides()
 	{
 		Level();
 		GameObject goo = GameObject.Find("Goo");
@@ -252,7 +252,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J57_capsulecorp_ConfettiOnReachingTheCapsule()
+	public void capsulecorp_ConfettiOnReachingTheCapsule()
 	{
 		Level();
 		GameObject confetti = GameObject.Find("Capsule").GetComponent<capsulecorp>().go;
@@ -262,7 +262,7 @@ public class LevelObjectTests
 	}
 
 	[Fact]
-	public void J58_countgoo_MaxGooIsTheGooChildren()
+	public void countgoo_MaxGooIsTheGooChildren()
 	{
 		Level(() =>
 		{

@@ -32,7 +32,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J35_BreakablePlatform_BreaksFadesAndGoes()
+	public void BreakablePlatform_BreaksFadesAndGoes()
 	{
 		playerController p = InPlay();
 		GameObject b = Scenes.Make("Breakable", null, typeof(Animation), typeof(BoxCollider), typeof(BreakablePlatform));
@@ -51,7 +51,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J35_BreakablePlatform_AngleGhostWallSupercharger()
+	public void BreakablePlatform_AngleGhostWallSupercharger()
 	{
 		playerController p = InPlay();
 		GameObject b = Scenes.Make("Breakable", null, typeof(Animation), typeof(BoxCollider), typeof(BreakablePlatform));
@@ -75,7 +75,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J36_Collapsing_FramesThenFallsWithPlayer()
+	public void Collapsing_FramesThenFallsWithPlayer()
 	{
 		playerController p = Lvl();
 		GameObject g = Scenes.Make("Collapsing", null, typeof(Rigidbody), typeof(Renderer), typeof(BoxCollider), typeof(Collapsing));
@@ -100,7 +100,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J37_Collapsing3d_ClipsThenReleasesPlayer()
+	public void Collapsing3d_ClipsThenReleasesPlayer()
 	{
 		playerController p = Lvl();
 		GameObject g = Scenes.Make("Collapsing", null, typeof(Rigidbody), typeof(Animation), typeof(BoxCollider), typeof(Collapsing3d));
@@ -123,7 +123,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J38_TrapDoor_TurnsHalfEveryInterval()
+	public void TrapDoor_TurnsHalfEveryInterval()
 	{
 		Host.Reset();
 		TrapDoor d = Scenes.Make("TrapDoor", null, typeof(TrapDoor)).GetComponent<TrapDoor>();
@@ -141,7 +141,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J38_TrapDoor_VerticalLetsGoAndPauses()
+	public void TrapDoor_VerticalLetsGoAndPauses()
 	{
 		playerController p = InPlay();
 		TrapDoor d = Scenes.Make("TrapDoor", null, typeof(TrapDoor)).GetComponent<TrapDoor>();
@@ -159,7 +159,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J39_SpringPlatform_LaunchesPlayerAwayFromDir()
+	public void SpringPlatform_LaunchesPlayerAwayFromDir()
 	{
 		playerController p = Lvl();
 		GameObject g = Scenes.Make("Spring", null, typeof(BoxCollider), typeof(SpringPlatform));
@@ -180,7 +180,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J40_TeleporterSystem_MovesPlayerToOut()
+	public void TeleporterSystem_MovesPlayerToOut()
 	{
 		playerController p = Lvl();
 		GameObject g = Scenes.Make("Teleporter", null, typeof(TeleporterSystem));
@@ -202,7 +202,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J41_MoveAround_GoesToAndBack()
+	public void MoveAround_GoesToAndBack()
 	{
 		Host.Reset();
 		MoveAround m = Scenes.Make("Mover", null, typeof(MoveAround)).GetComponent<MoveAround>();
@@ -218,7 +218,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J42_Rotate360_TurnsWrapsAndPauses()
+	public void Rotate360_TurnsWrapsAndPauses()
 	{
 		Lvl();
 		rotate360 r = Scenes.Make("Rotating", null, typeof(rotate360)).GetComponent<rotate360>();
@@ -238,7 +238,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J43_ToGiz_SlidesHidesAndReturns()
+	public void ToGiz_SlidesHidesAndReturns()
 	{
 		Host.Reset();
 		ToGiz z = Scenes.Make("Giz", null, typeof(SphereCollider), typeof(ToGiz)).GetComponent<ToGiz>();
@@ -261,7 +261,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J44_IceDrop_FallsWhileYettiAttacks()
+	public void IceDrop_FallsWhileYettiAttacks()
 	{
 		playerController p = Lvl();
 		p.transform.position = new Vector3(100f, 0f, 0f);
@@ -289,7 +289,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J45_LavaSpawn_OnByTimeOrSplash()
+	public void LavaSpawn_OnByTimeOrSplash()
 	{
 		playerController p = Lvl();
 		Collider hit = p.transform.FindChild("Hit").GetComponent<Collider>();
@@ -314,7 +314,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J46_GolemSmash_WalksSmashesSplashesTurns()
+	public void GolemSmash_WalksSmashesSplashesTurns()
 	{
 		playerController p = Lvl();
 		GolemSmash g = Scenes.Make("Golem", null, typeof(Animation), typeof(GolemSmash)).GetComponent<GolemSmash>();
@@ -353,7 +353,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void J47_SandStorm_BlowsOnAndOff()
+	public void SandStorm_BlowsOnAndOff()
 	{
 		Host.Reset();
 		SandStorm s = Scenes.Make("SandStorm", null, typeof(ParticleSystem), typeof(SandStorm)).GetComponent<SandStorm>();

@@ -22,7 +22,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J28_Landing_SnapsSquashesThenReady()
+	public void Landing_SnapsSquashesThenReady()
 	{
 		playerController p = Play();
 		p.transform.position = new Vector3(1f, 3f, 2f);
@@ -40,7 +40,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J28_Surfaces_ByName()
+	public void Surfaces_ByName()
 	{
 		playerController p = Play();
 		GameObject moving = Land(p, "Moving", Vector3.up);
@@ -69,7 +69,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J28_Breakable_LandsOnlyAfterALaunchAwayFromTheSurface()
+	public void Breakable_LandsOnlyAfterALaunchAwayFromTheSurface()
 	{
 		playerController p = Play();
 		Scenes.Land("Cube");
@@ -88,7 +88,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J29_Launch_DragAimsPreviewsAndFlings()
+	public void Launch_DragAimsPreviewsAndFlings()
 	{
 		playerController p = Play();
 		Scenes.Land("Cube");
@@ -124,7 +124,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J29_Launch_OnlyAReadyPlayerInPlayAndOnlyWhenPulled()
+	public void Launch_OnlyAReadyPlayerInPlayAndOnlyWhenPulled()
 	{
 		playerController p = Play();
 		Scenes.Drag(0f, -100f);
@@ -142,7 +142,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J29_Launch_CompressesAStickeeWithoutAStretchMesh()
+	public void Launch_CompressesAStickeeWithoutAStretchMesh()
 	{
 		Play(() =>
 		{
@@ -161,7 +161,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J30_Death_GhostFailedPanelAndRespawn()
+	public void Death_GhostFailedPanelAndRespawn()
 	{
 		playerController p = Play();
 		Land(p, "Cube", Vector3.up);
@@ -192,7 +192,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J31_PowerUps_TimersExpireAndFX()
+	public void PowerUps_TimersExpireAndFX()
 	{
 		playerController p = Play();
 		Land(p, "Cube", Vector3.up);
@@ -215,7 +215,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J31_Charges_ForcefieldHardShellSupercharger()
+	public void Charges_ForcefieldHardShellSupercharger()
 	{
 		playerController p = Play();
 		Land(p, "Cube", Vector3.up);
@@ -241,7 +241,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J32_IdleSleepWebAndTrails()
+	public void IdleSleepWebAndTrails()
 	{
 		playerController p = Play();
 		Land(p, "SpiderBlock", Vector3.up);
@@ -266,7 +266,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J33_PlayerHit_WaterThenSpikeKills()
+	public void PlayerHit_WaterThenSpikeKills()
 	{
 		playerController p = Play();
 		Scenes.Touch("Goo");
@@ -282,7 +282,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J33_Hazards_ProtectionsInOrderAndImmunities()
+	public void Hazards_ProtectionsInOrderAndImmunities()
 	{
 		playerController p = Play();
 		GameObject hit = p.ScootchAnim, rock = Scenes.Make("Rock", null, typeof(BoxCollider));
@@ -312,7 +312,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J34_HitObstacles_CoinAndCratePay()
+	public void HitObstacles_CoinAndCratePay()
 	{
 		playerController p = Play();
 		Scenes.Touch("Koinz");
@@ -339,7 +339,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J34_HazardTypes_ProtectionsWhirlpoolAndRearm()
+	public void HazardTypes_ProtectionsWhirlpoolAndRearm()
 	{
 		playerController p = Play();
 		hitObstacles H(hitObstacles.TypeList t)
@@ -402,7 +402,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J34_Crates_TypesAndStickeeUnlock()
+	public void Crates_TypesAndStickeeUnlock()
 	{
 		playerController p = Play();
 		Level.player lp = Level.Manager.Player;

@@ -5,7 +5,7 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void J62_Example_ReadsCommandsAndPrintsTheHud()
+	public void Example_ReadsCommandsAndPrintsTheHud()
 	{
 		TextReader stdin = Console.In;
 		TextWriter stdout = Console.Out;
